@@ -1,0 +1,31 @@
+using Newtonsoft.Json;
+
+namespace ZalriVo.DeviceCheck.Model.Test
+{
+    /// <summary>
+    /// Lookup entry for a test status, with a key for finding its translated text.
+    /// </summary>
+    [JsonObject(ItemNullValueHandling = NullValueHandling.Ignore)]
+    public class TestStatusTypeDto : BaseDto
+    {
+        private string _name;
+        public string Name
+        {
+            get => _name;
+            set => SetProperty(ref _name, value);
+        }
+        private string _explanation;
+        public string Explanation
+        {
+            get => _explanation;
+            set => SetProperty(ref _explanation, value);
+        }
+
+        private string _localizationKey;
+        public string LocalizationKey
+        {
+            get => _localizationKey;
+            set => SetProperty(ref _localizationKey, value);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using ZalriVo.DeviceCheck.SqLite;
+using System.Globalization;
+using System.Threading;
+
+namespace ZalriVo.DeviceCheck.Services
+{
+    public static class LanguageService
+    {
+        /// <summary>
+        /// Language id 2 selects tr-TR and any other value en-US. With no argument, stored setting
+        /// 2 overrides the thread culture. With an argument, the value is applied and saved.
+        /// </summary>
+        public static void SetLanguage(int? languageTypeId = null)
+        {
+            var languageTypeIdDef = Thread.CurrentThread.CurrentCulture.Name == "tr-TR" ? 2 : 1;
+
+            if (languageTypeId == null)
+            {
+                var setting = Database.Setting.Get(2);
+
+                if (setting is not null)
+                {
+                    languageTypeIdDef = setting.IValue ?? languageTypeIdDef;
+                }
+            }
+
+            if (languageTypeId != null)
+            {
+                languageTypeIdDef = languageTypeId.Value;
+
+                Database.Setting.Save(new SettingDbEntity { SettingTypeId = 2, IValue = languageTypeIdDef });
+            }
+
+            var newCulture = new CultureInfo(languageTypeIdDef == 2 ? "tr-TR" : "en-US");
+
+            // Both thread cultures and AppResources.Culture are set so formatting and resource
+            // lookup switch together.
+            Thread.CurrentThread.CurrentCulture = newCulture;
+            Thread.CurrentThread.CurrentUICulture = newCulture;
+            AppResources.Culture = newCulture;
+        }
+    }
+}
