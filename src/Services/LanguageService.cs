@@ -6,6 +6,13 @@ namespace ZalriVo.DeviceCheck.Services
 {
     public static class LanguageService
     {
+        public enum LanguageTypes
+        {
+            En = 1,
+            Tr = 2
+        }
+
+
         /// <summary>
         /// Language id 2 selects tr-TR and any other value en-US. With no argument, stored setting
         /// 2 overrides the thread culture. With an argument, the value is applied and saved.

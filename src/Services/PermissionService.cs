@@ -54,9 +54,9 @@ namespace ZalriVo.DeviceCheck.Services
                 });
                 return permissionStatus;
             }
-            Permissions.ShouldShowRationale<T>();
+            Xamarin.Essentials.Permissions.ShouldShowRationale<T>();
 
-            permissionStatus = await Permissions.RequestAsync<T>();
+            permissionStatus = await Xamarin.Essentials.Permissions.RequestAsync<T>();
 
             // Any status other than Granted, such as Denied, Restricted or Unknown, runs
             // failedAction.

@@ -1,4 +1,4 @@
-using ZalriVo.DeviceCheck.SqLite.Database;
+using static ZalriVo.DeviceCheck.SqLite.Database;
 using Xamarin.Essentials;
 
 namespace ZalriVo.DeviceCheck.Services

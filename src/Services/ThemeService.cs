@@ -1,5 +1,5 @@
 using ZalriVo.DeviceCheck.SqLite;
-using ZalriVo.DeviceCheck.SqLite.Database;
+using static ZalriVo.DeviceCheck.SqLite.Database;
 using ZalriVo.DeviceCheck.Views.Theme;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -8,6 +8,13 @@ namespace ZalriVo.DeviceCheck.Services
 {
     public static class ThemeService
     {
+        public enum ThemeTypes
+        {
+            Light = 1,
+            Dark = 2
+        }
+
+
         /// <summary>
         /// Sets the theme.
         /// </summary>

@@ -5,7 +5,7 @@ namespace ZalriVo.DeviceCheck.Services
 {
     public class WebService
     {
-        public const string Google = "https://google.com";
+        public static string Google = "https://google.com";
         /// <summary>
         /// Returns true only for a 2xx response; a network failure throws from GetAsync instead of
         /// returning false.

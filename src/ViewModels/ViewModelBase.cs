@@ -145,7 +145,7 @@ namespace ZalriVo.DeviceCheck.ViewModels
         /// validate is true, a failing Validate throws into the catch like any other error.
         /// </summary>
         public async Task Call<TInput, TKOutput>(string path, TInput entity, IList<TInput> entities, Action<TKOutput, PageDto<TKOutput>> success,
-            Action<AMException> error, bool validate = false, bool silence = false) where TInput : BaseDto where TKOutput : BaseDto
+            Action<AMException> error = null, bool validate = false, bool silence = false) where TInput : BaseDto where TKOutput : BaseDto
         {
             if (!silence)
             {

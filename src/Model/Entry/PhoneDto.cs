@@ -1,6 +1,6 @@
 using ZalriVo.DeviceCheck.Model.General.Dialog;
 using ZalriVo.DeviceCheck.Services;
-using Essential.Interfaces.Model.Enums.Localizations;
+using ZalriVo.DeviceCheck.Views;
 using Newtonsoft.Json;
 using Prism;
 using System;

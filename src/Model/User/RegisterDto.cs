@@ -1,4 +1,3 @@
-using Essential.Interfaces.Model.Enums.Localizations;
 using Newtonsoft.Json;
 
 namespace ZalriVo.DeviceCheck.Model.User

@@ -1,7 +1,6 @@
 using System;
 using ZalriVo.DeviceCheck.Model.Check;
 using ZalriVo.DeviceCheck.Services;
-using ZalriVo.DeviceCheck.Utils;
 using Prism.Navigation;
 using Prism.Services.Dialogs;
 using Shiny;

@@ -4,7 +4,6 @@ using ZalriVo.DeviceCheck.Services;
 using Prism.Navigation;
 using Prism.Services.Dialogs;
 using Xamarin.Essentials;
-using Xamarin.Essentials.Interfaces;
 
 namespace ZalriVo.DeviceCheck.ViewModels.Check
 {

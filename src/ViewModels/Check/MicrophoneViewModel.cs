@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reactive;
-using Prism.AppModel;
 using Prism.Commands;
 using Prism.Navigation;
 using Prism.Services.Dialogs;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Prism.AppModel;
 using Prism.Commands;
 using Prism.Navigation;
 using Prism.Services.Dialogs;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Prism.AppModel;
 using Prism.Commands;
 using Prism.Navigation;
 using Prism.Services.Dialogs;
@@ -77,9 +76,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
                 return;
             }
 
-            // Unlike the other results, this message is passed without going through
-            // LocalizeService.
-            Success(AppResources.YourSpeakersSeemsToBeWorking);
+            Success(AppResources.YourSpeakersSeemsToBeWorking.Localize());
         }
     }
 }

@@ -81,23 +81,23 @@ namespace ZalriVo.DeviceCheck.ViewModels.Entry
         async void CheckIfAlreadyRegistered()
         {
             await Task.Delay(2000);
-            // Without internet access an error dialog is shown. Its button callback throws a
-            // FormatException, because "aa" is not a number.
+            // Without internet access an error dialog is shown. Its button callback closes the
+            // app.
             if (Connectivity.NetworkAccess != NetworkAccess.Internet)
             {
-                AlertService.ShowDialog(new DialogDto() { DialogIconTypeId = "5", Title = LocalizeService.Localize(AppResources.Error), Message = LocalizeService.Localize(AppResources.ThisAppNeedsActiveInternetConnection) }, (string button) => { Convert.ToInt32("aa"); });
+                AlertService.ShowDialog(new DialogDto() { DialogIconTypeId = "5", Title = LocalizeService.Localize(AppResources.Error), Message = LocalizeService.Localize(AppResources.ThisAppNeedsActiveInternetConnection) }, (string button) => { Application.Current.Quit(); });
             }
             else if (AuthHelper.Auth != null)
             {
                 // The failure handler is empty, so a token that does not validate simply leaves
-                // the user on the intro slides. needsActivation: false is passed to Call.
+                // the user on the intro slides.
                 await Call<TokenDto, TokenDto>("v1/registration/check", AuthHelper.Auth, null, async (result, pageResult) =>
                 {
                     await NavigationService.NavigateAsync("/NavigationPage/Home");
                 }, ex =>
                 {
 
-                }, needsActivation: false);
+                });
             }
         }
 
@@ -121,7 +121,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Entry
                     {
                         await NavigationService.NavigateAsync("Phone");
                     });
-                }, needsActivation: false);
+                });
             }
             else
             {

@@ -7,7 +7,7 @@ using ZalriVo.DeviceCheck.Model.General;
 using ZalriVo.DeviceCheck.Model.Main;
 using ZalriVo.DeviceCheck.Services;
 using ZalriVo.DeviceCheck.SqLite;
-using ZalriVo.DeviceCheck.SqLite.Database;
+using static ZalriVo.DeviceCheck.SqLite.Database;
 using ZalriVo.DeviceCheck.ViewModels.Check;
 using Prism.Commands;
 using Prism.Navigation;

@@ -1,6 +1,5 @@
 using ZalriVo.DeviceCheck.Converters;
 using ZalriVo.DeviceCheck.Services;
-using ZalriVo.DeviceCheck.ViewModels.Test;
 using Prism.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

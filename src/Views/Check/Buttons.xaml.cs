@@ -1,7 +1,6 @@
 using ZalriVo.DeviceCheck.Controls;
 using ZalriVo.DeviceCheck.ViewModels.Entry;
 using Lottie.Forms;
-using Prism.AppModel;
 using Prism.Navigation;
 using Xamarin.Essentials;
 using Xamarin.Forms;

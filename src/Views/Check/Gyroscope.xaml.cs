@@ -1,5 +1,4 @@
 using ZalriVo.DeviceCheck.Services;
-using ZalriVo.DeviceCheck.ViewModels.Entry.Check;
 using ZalriVo.DeviceCheck.Views.Main;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,3 @@
-using ZalriVo.DeviceCheck.Resx;
 using ZalriVo.DeviceCheck.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

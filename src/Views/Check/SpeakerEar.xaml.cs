@@ -1,5 +1,4 @@
 using ZalriVo.DeviceCheck.Controls;
-using Essential.Models;
 using Xamarin.Forms.Xaml;
 
 namespace ZalriVo.DeviceCheck.Views.Check

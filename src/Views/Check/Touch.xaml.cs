@@ -145,7 +145,7 @@ namespace ZalriVo.DeviceCheck.Views.Check {
                                                 }
 
                                                 (BindingContext as TouchViewModel)
-                                                        ?.Success (AppResources.YourTouchSeemsToBeWorking);
+                                                        ?.Success (AppResources.YourTouchSeemsToBeWorking.Localize ());
                                         }
                                 }
                         }

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ZalriVo.DeviceCheck.Views.Check
 {
-    [XamlFilePath("Views\\Check\\Wireless.xaml")]
     public partial class Wireless : ContentPageBase
     {
         public Wireless()

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ZalriVo.DeviceCheck.Views.Main
 {
-    [XamlFilePath("Views\\Main\\Home.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Home : ContentPageBase
     {

@@ -1,7 +1,6 @@
 using System;
 using ZalriVo.DeviceCheck.Services;
 using Lottie.Forms;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;

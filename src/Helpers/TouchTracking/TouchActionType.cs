@@ -1,0 +1,12 @@
+namespace ZalriVo.DeviceCheck.Helpers.TouchTracking
+{
+    public enum TouchActionType
+    {
+        Entered,
+        Pressed,
+        Moved,
+        Released,
+        Exited,
+        Cancelled
+    }
+}

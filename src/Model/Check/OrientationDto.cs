@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace ZalriVo.DeviceCheck.Model.Check
+{
+    /// <summary>
+    /// Adds nothing to TestBaseDto; the type alone names the orientation test.
+    /// </summary>
+    [JsonObject(ItemNullValueHandling = NullValueHandling.Ignore)]
+    public class OrientationDto : TestBaseDto
+    {
+
+    }
+}
