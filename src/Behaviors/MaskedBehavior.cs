@@ -24,12 +24,22 @@ namespace ZalriVo.DeviceCheck.Behaviors
             base.OnDetachingFrom(bindable);
         }
 
+        /// <summary>
+        /// The text is laid into the mask once the change that is under way has reached every
+        /// binding of the entry, so that none of them writes the unmasked text back.
+        /// </summary>
         private void OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+            var entry = (Entry)sender;
+            Device.BeginInvokeOnMainThread(() => ApplyMask(entry));
+        }
+
+        private void ApplyMask(Entry entry)
         {
             if (string.IsNullOrEmpty(Mask))
                 return;
 
-            var digits = (e.NewTextValue ?? string.Empty).Where(char.IsDigit).ToList();
+            var digits = (entry.Text ?? string.Empty).Where(char.IsDigit).ToList();
             var text = new StringBuilder();
             var next = 0;
             foreach (var character in Mask)
@@ -39,7 +49,6 @@ namespace ZalriVo.DeviceCheck.Behaviors
                 text.Append(character == 'X' ? digits[next++] : character);
             }
 
-            var entry = (Entry)sender;
             if (entry.Text != text.ToString())
                 entry.Text = text.ToString();
         }

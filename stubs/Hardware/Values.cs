@@ -12,7 +12,7 @@ namespace Hardware
         static readonly Dictionary<string, string> Defaults = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             // Telephony and network.
-            ["phone"] = "5551234567",
+            ["phone"] = "",
             ["areaCode"] = "+90",
             ["country"] = "TR",
             ["network"] = "internet",

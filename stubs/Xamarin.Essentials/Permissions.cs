@@ -39,7 +39,14 @@ namespace Xamarin.Essentials
             public override Task<PermissionStatus> CheckStatusAsync() =>
                 Task.FromResult(Values.Is("permission." + Name, "granted") ? PermissionStatus.Granted : PermissionStatus.Denied);
 
-            public override Task<PermissionStatus> RequestAsync() => CheckStatusAsync();
+            /// <summary>
+            /// The user's answer to the request is the permission's hardware value.
+            /// </summary>
+            public override Task<PermissionStatus> RequestAsync()
+            {
+                Values.Report($"Asks for the {Name} permission: {Values.Get("permission." + Name)}");
+                return CheckStatusAsync();
+            }
 
             public override bool ShouldShowRationale() => false;
         }
