@@ -37,12 +37,13 @@ namespace ZalriVo.DeviceCheck.Tests
                 _resolver.ResolveUnmanagedDllToPath(name) is string path ? LoadUnmanagedDllFromPath(path) : IntPtr.Zero;
         }
 
+        readonly PhoneContext _context = new PhoneContext();
         readonly dynamic _phone;
 
         public Handset(Backend backend, string dataFolder = null)
         {
             DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("devicecheck").FullName;
-            var phone = new PhoneContext().LoadFromAssemblyName(new AssemblyName("Phone")).GetType("StandIn.Phone");
+            var phone = _context.LoadFromAssemblyName(new AssemblyName("Phone")).GetType("StandIn.Phone");
             _phone = phone.GetMethod("Open").Invoke(null, new object[] { backend.Address, DataFolder, Output });
         }
 
@@ -108,6 +109,7 @@ namespace ZalriVo.DeviceCheck.Tests
         {
             if (!(bool)_phone.Closed)
                 _phone.Close();
+            _context.Unload();
         }
     }
 
