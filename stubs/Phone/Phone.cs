@@ -110,7 +110,7 @@ namespace StandIn
             {
                 Write("?? " + e.Message);
             }
-            return Closed ? string.Empty : Print(!_printedSinceCommand);
+            return Print(null);
         }
 
         /// <summary>
@@ -260,10 +260,14 @@ namespace StandIn
             return _screen;
         }
 
-        string Print(bool always) => Closed ? string.Empty : _ui.Invoke(() =>
+        /// <summary>
+        /// Prints the screen if it changed; after a command (always null) also if nothing was
+        /// printed since the command began.
+        /// </summary>
+        string Print(bool? always) => Closed ? string.Empty : _ui.Invoke(() =>
         {
             var text = Render().Text;
-            if (always || text != _printed)
+            if (text != _printed || always == null && !_printedSinceCommand)
             {
                 _printed = text;
                 _printedSinceCommand = true;

@@ -47,6 +47,18 @@ namespace ZalriVo.DeviceCheck.Tests
             _phone = phone.GetMethod("Open").Invoke(null, new object[] { backend.Address, DataFolder, Output });
         }
 
+        /// <summary>
+        /// A phone registered automatically (outside Turkey), on Home.
+        /// </summary>
+        public static Handset OnHome(Server server, string dataFolder = null)
+        {
+            var phone = new Handset(server.Backend, dataFolder);
+            phone.Do("set areaCode +44");
+            phone.Tap("Get started");
+            phone.WaitFor("== Home");
+            return phone;
+        }
+
         public string DataFolder { get; }
 
         /// <summary>
@@ -139,6 +151,25 @@ namespace ZalriVo.DeviceCheck.Tests
         {
             lock (Log)
                 return Regex.Matches(Log.ToString(), $"SMS to {phone}: (\\d{{4}})").Last().Groups[1].Value;
+        }
+
+        /// <summary>
+        /// Waits until the backend has logged the text.
+        /// </summary>
+        public void WaitFor(string text, double seconds = 10)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            while (!Logged(text))
+            {
+                Assert.True(DateTime.UtcNow < until, $"The backend did not log \"{text}\":\n{Log}");
+                Thread.Sleep(50);
+            }
+        }
+
+        bool Logged(string text)
+        {
+            lock (Log)
+                return Log.ToString().Contains(text);
         }
 
         public void Dispose() => Backend.Stop();
