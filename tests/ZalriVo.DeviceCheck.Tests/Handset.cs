@@ -109,6 +109,22 @@ namespace ZalriVo.DeviceCheck.Tests
         }
 
         /// <summary>
+        /// Opens a check from its Home tile and starts it.
+        /// </summary>
+        public void Start(string check)
+        {
+            Tap(check);
+            WaitFor("] Start");
+            Tap("Start");
+        }
+
+        /// <summary>
+        /// The status the app saved for a test type; null when none.
+        /// </summary>
+        public int? Status(int testType) =>
+            Query(db => db.ExecuteScalar<int?>("select TestStatus from TestDbEntity where TestType = ?", testType));
+
+        /// <summary>
         /// The phone's database, read beside the app as the app leaves it.
         /// </summary>
         public T Query<T>(Func<SQLiteConnection, T> read)
@@ -164,6 +180,15 @@ namespace ZalriVo.DeviceCheck.Tests
                 Assert.True(DateTime.UtcNow < until, $"The backend did not log \"{text}\":\n{Log}");
                 Thread.Sleep(50);
             }
+        }
+
+        /// <summary>
+        /// The last status the backend stored for a test type.
+        /// </summary>
+        public int LastStatus(int testType)
+        {
+            lock (Log)
+                return Backend.TestResults.Last(r => r.TestTypeId == testType).StatusTypeId;
         }
 
         bool Logged(string text)

@@ -18,12 +18,12 @@ namespace ZalriVo.DeviceCheck.Views.Shared
 
         /// <summary>
         /// Bindings and styles change the value without calling the CLR setter, so this callback
-        /// routes them through it to push the value into the image. The setter's SetValue gets the
-        /// same value again, which raises no second change, so this does not loop.
+        /// pushes the value into the image itself. Going through the setter would call SetValue,
+        /// which drops a one-way binding after its first value.
         /// </summary>
         private static void SISourceChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            (bindable as StyledImage).SISource = newValue as ImageSource;
+            (bindable as StyledImage).imgDisplay.Source = newValue as ImageSource;
         }
 
         public static readonly BindableProperty SIImageCornerProperty = BindableProperty.Create(propertyName: "SIImageCorner", returnType: typeof(CornerRadius), declaringType: typeof(StyledImage), defaultValue: null, defaultBindingMode: BindingMode.OneWay, validateValue: null, propertyChanged: SIImageCornerChanged);
