@@ -28,7 +28,7 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Tap("Get started");
 
             Assert.Contains("Your phone number", phone.WaitFor("== Phone"));
-            Assert.DoesNotContain("Asks for the phoneState permission", phone.Output.ToString());
+            Assert.DoesNotContain("Asks for the phoneState permission", phone.Printed);
         }
 
         [Fact]
@@ -41,7 +41,7 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Tap("Skip");
 
             phone.WaitFor("== Phone");
-            Assert.Contains("Asks for the phoneState permission: denied", phone.Output.ToString());
+            Assert.Contains("Asks for the phoneState permission: denied", phone.Printed);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Tap("Resend");
 
             Assert.Contains("Success", phone.WaitFor("-- Dialog"));
-            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(server.Log.ToString(), "SMS to 5551234567").Count);
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(server.Logged, "SMS to 5551234567").Count);
         }
 
         [Fact]
@@ -217,7 +217,7 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Tap("Get started");
 
             phone.WaitFor("== Phone");
-            Assert.Contains("v1/registration/check: refused", server.Log.ToString());
+            Assert.Contains("v1/registration/check: refused", server.Logged);
         }
 
         [Fact]
@@ -230,7 +230,7 @@ namespace ZalriVo.DeviceCheck.Tests
             Assert.Contains("This app needs an active internet connection.", phone.WaitFor("-- Dialog"));
             phone.Tap("OK");
 
-            Assert.Contains("The app has closed.", phone.Output.ToString());
+            Assert.Contains("The app has closed.", phone.Printed);
         }
     }
 }

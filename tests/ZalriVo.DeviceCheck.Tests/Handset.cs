@@ -44,7 +44,7 @@ namespace ZalriVo.DeviceCheck.Tests
         {
             DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("devicecheck").FullName;
             var phone = _context.LoadFromAssemblyName(new AssemblyName("Phone")).GetType("StandIn.Phone");
-            _phone = phone.GetMethod("Open").Invoke(null, new object[] { backend.Address, DataFolder, Output });
+            _phone = phone.GetMethod("Open").Invoke(null, new object[] { backend.Address, DataFolder, _output });
         }
 
         /// <summary>
@@ -61,16 +61,25 @@ namespace ZalriVo.DeviceCheck.Tests
 
         public string DataFolder { get; }
 
+        readonly StringWriter _output = new StringWriter();
+
         /// <summary>
         /// Everything the phone printed: its screens, the commands and what its devices did.
         /// </summary>
-        public StringWriter Output { get; } = new StringWriter();
+        public string Printed
+        {
+            get
+            {
+                lock (_output)
+                    return _output.ToString();
+            }
+        }
 
         public string Screen => _phone.Look();
 
         public string Do(string command)
         {
-            Assert.False((bool)_phone.Closed, "The phone is off:\n" + Output);
+            Assert.False((bool)_phone.Closed, "The phone is off:\n" + Printed);
             return _phone.Run(command);
         }
 
@@ -83,7 +92,7 @@ namespace ZalriVo.DeviceCheck.Tests
             string screen;
             while (!(screen = Screen).Contains(text))
             {
-                Assert.True(DateTime.UtcNow < until && !(bool)_phone.Closed, $"\"{text}\" did not show. Last screen:\n{screen}\nOutput:\n{Output}");
+                Assert.True(DateTime.UtcNow < until && !(bool)_phone.Closed, $"\"{text}\" did not show. Last screen:\n{screen}\nOutput:\n{Printed}");
                 Thread.Sleep(50);
             }
             return screen;
@@ -116,6 +125,19 @@ namespace ZalriVo.DeviceCheck.Tests
             Tap(check);
             WaitFor("] Start");
             Tap("Start");
+        }
+
+        /// <summary>
+        /// The check's success dialog; OK returns to Home, where its tile shows OK; the status is
+        /// saved and posted.
+        /// </summary>
+        public void Passes(Server server, string message, int testType, string tile)
+        {
+            Assert.Contains(message, WaitFor("-- Dialog"));
+            Tap("OK");
+            Assert.Contains($") {tile} (testOK.png)", WaitFor("== Home"));
+            Assert.Equal(2, Status(testType));
+            server.WaitFor($"stored test {testType} status 2");
         }
 
         /// <summary>
@@ -163,10 +185,15 @@ namespace ZalriVo.DeviceCheck.Tests
         /// <summary>
         /// The code the last stand-in SMS to the phone carried.
         /// </summary>
-        public string SmsCode(string phone)
+        public string SmsCode(string phone) => Regex.Matches(Logged, $"SMS to {phone}: (\\d{{4}})").Last().Groups[1].Value;
+
+        public string Logged
         {
-            lock (Log)
-                return Regex.Matches(Log.ToString(), $"SMS to {phone}: (\\d{{4}})").Last().Groups[1].Value;
+            get
+            {
+                lock (Log)
+                    return Log.ToString();
+            }
         }
 
         /// <summary>
@@ -175,26 +202,11 @@ namespace ZalriVo.DeviceCheck.Tests
         public void WaitFor(string text, double seconds = 10)
         {
             var until = DateTime.UtcNow.AddSeconds(seconds);
-            while (!Logged(text))
+            while (!Logged.Contains(text))
             {
-                Assert.True(DateTime.UtcNow < until, $"The backend did not log \"{text}\":\n{Log}");
+                Assert.True(DateTime.UtcNow < until, $"The backend did not log \"{text}\":\n{Logged}");
                 Thread.Sleep(50);
             }
-        }
-
-        /// <summary>
-        /// The last status the backend stored for a test type.
-        /// </summary>
-        public int LastStatus(int testType)
-        {
-            lock (Log)
-                return Backend.TestResults.Last(r => r.TestTypeId == testType).StatusTypeId;
-        }
-
-        bool Logged(string text)
-        {
-            lock (Log)
-                return Log.ToString().Contains(text);
         }
 
         public void Dispose() => Backend.Stop();

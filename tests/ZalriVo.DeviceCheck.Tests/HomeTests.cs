@@ -156,7 +156,7 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Tap("Yes");
 
             phone.WaitFor("-- Menu");
-            Assert.Contains("* Launcher opens mailto:info@support.example", phone.Output.ToString());
+            Assert.Contains("* Launcher opens mailto:info@support.example", phone.Printed);
         }
 
         [Fact]
@@ -170,7 +170,7 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Tap("No");
 
             Assert.DoesNotContain("Would you like", phone.WaitFor("-- Menu"));
-            Assert.DoesNotContain("Launcher", phone.Output.ToString());
+            Assert.DoesNotContain("Launcher", phone.Printed);
         }
     }
 }

@@ -8,19 +8,6 @@ namespace ZalriVo.DeviceCheck.Tests
     /// </summary>
     public class MotionTests
     {
-        /// <summary>
-        /// The check's success dialog; OK returns to Home, where its tile shows OK; the status is
-        /// saved and posted.
-        /// </summary>
-        static void Succeeds(Server server, Handset phone, string message, int testType, string tile)
-        {
-            Assert.Contains(message, phone.WaitFor("-- Dialog"));
-            phone.Tap("OK");
-            Assert.Contains($") {tile} (testOK.png)", phone.WaitFor("== Home"));
-            Assert.Equal(2, phone.Status(testType));
-            server.WaitFor($"stored test {testType} status 2");
-        }
-
         [Fact]
         public void Accelerometer_passes_after_31_readings_that_move()
         {
@@ -32,7 +19,7 @@ namespace ZalriVo.DeviceCheck.Tests
             Assert.DoesNotContain("-- Dialog", phone.Screen);
             phone.Do("sensor accelerometer 0 0.2 0");
 
-            Succeeds(server, phone, "Your accelerometer seems to be working.", 17, "Accelerometer");
+            phone.Passes(server, "Your accelerometer seems to be working.", 17, "Accelerometer");
         }
 
         [Fact]
@@ -60,7 +47,7 @@ namespace ZalriVo.DeviceCheck.Tests
             Assert.DoesNotContain("-- Dialog", phone.Screen);
             phone.Do("sensor accelerometer -2.5 0 1");
 
-            Succeeds(server, phone, "Shake detection seems to be working.", 24, "Shake");
+            phone.Passes(server, "Shake detection seems to be working.", 24, "Shake");
         }
 
         [Fact]
@@ -72,7 +59,7 @@ namespace ZalriVo.DeviceCheck.Tests
 
             phone.Do("repeat 16 sensor gyroscope 0 0 0.3 ; sensor gyroscope 0 0 0");
 
-            Succeeds(server, phone, "Your gyroscope seems to be working.", 14, "Gyroscope");
+            phone.Passes(server, "Your gyroscope seems to be working.", 14, "Gyroscope");
         }
 
         [Fact]
@@ -86,7 +73,7 @@ namespace ZalriVo.DeviceCheck.Tests
             Assert.DoesNotContain("-- Dialog", phone.Screen);
             phone.Do("sensor compass 91");
 
-            Succeeds(server, phone, "Your compass seems to be working.", 21, "Compass");
+            phone.Passes(server, "Your compass seems to be working.", 21, "Compass");
         }
 
         [Fact]
@@ -101,7 +88,7 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Do("set orientation landscape");
             phone.Do("sensor orientation 0 0 0.7 0.7");
 
-            Succeeds(server, phone, "Your orientation sensor seems to be working.", 27, "Orientation sensor");
+            phone.Passes(server, "Your orientation sensor seems to be working.", 27, "Orientation sensor");
         }
 
         [Fact]
@@ -117,7 +104,7 @@ namespace ZalriVo.DeviceCheck.Tests
             Assert.Equal(2, phone.Screen.Split("(testOK.png)").Length - 1);
             phone.Do("key volumeUp");
 
-            Succeeds(server, phone, "Your buttons seem to be working.", 6, "Buttons");
+            phone.Passes(server, "Your buttons seem to be working.", 6, "Buttons");
             Assert.Equal(2, phone.Status(7));
             Assert.Equal(2, phone.Status(8));
         }
@@ -142,7 +129,7 @@ namespace ZalriVo.DeviceCheck.Tests
 
             TouchEverywhere(phone);
 
-            Succeeds(server, phone, "Your touch screen seems to be working.", 22, "Touch screen");
+            phone.Passes(server, "Your touch screen seems to be working.", 22, "Touch screen");
         }
 
         [Fact]
