@@ -133,7 +133,7 @@ namespace ZalriVo.DeviceCheck.Tests
         /// </summary>
         public void Passes(Server server, string message, int testType, string tile)
         {
-            Assert.Contains(message, WaitFor("-- Dialog"));
+            Assert.Contains(message, WaitFor("-- Dialog", 20));
             Tap("OK");
             Assert.Contains($") {tile} (testOK.png)", WaitFor("== Home"));
             Assert.Equal(2, Status(testType));
