@@ -12,7 +12,6 @@ namespace ZalriVo.DeviceCheck.Services
             Tr = 2
         }
 
-
         /// <summary>
         /// Language id 2 selects tr-TR and any other value en-US. With no argument, stored setting
         /// 2 overrides the thread culture. With an argument, the value is applied and saved.

@@ -14,7 +14,6 @@ namespace ZalriVo.DeviceCheck.Services
             Dark = 2
         }
 
-
         /// <summary>
         /// Sets the theme.
         /// </summary>

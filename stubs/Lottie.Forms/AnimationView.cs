@@ -7,13 +7,11 @@ namespace Lottie.Forms
 {
     public enum AnimationSource
     {
-        AssetOrBundle,
         EmbeddedResource
     }
 
     public enum RepeatMode
     {
-        Restart,
         Reverse,
         Infinite
     }
@@ -24,13 +22,13 @@ namespace Lottie.Forms
             BindableProperty.Create(nameof(Animation), typeof(object), typeof(AnimationView), null);
 
         public static readonly BindableProperty AnimationSourceProperty =
-            BindableProperty.Create(nameof(AnimationSource), typeof(AnimationSource), typeof(AnimationView), AnimationSource.AssetOrBundle);
+            BindableProperty.Create(nameof(AnimationSource), typeof(AnimationSource), typeof(AnimationView), AnimationSource.EmbeddedResource);
 
         public static readonly BindableProperty AutoPlayProperty =
             BindableProperty.Create(nameof(AutoPlay), typeof(bool), typeof(AnimationView), true);
 
         public static readonly BindableProperty RepeatModeProperty =
-            BindableProperty.Create(nameof(RepeatMode), typeof(RepeatMode), typeof(AnimationView), RepeatMode.Restart);
+            BindableProperty.Create(nameof(RepeatMode), typeof(RepeatMode), typeof(AnimationView), RepeatMode.Reverse);
 
         public object Animation
         {

@@ -17,7 +17,6 @@ namespace Shiny
 {
     public enum AccessState
     {
-        Unknown,
         NotSupported,
         NotSetup,
         Disabled,

@@ -12,20 +12,17 @@ namespace Xamarin.CommunityToolkit.UI.Views
 {
     public enum CameraCaptureMode
     {
-        Default,
         Photo
     }
 
     public enum CameraOptions
     {
-        Default,
         Front
     }
 
     public enum CameraFlashMode
     {
-        Off,
-        On
+        Off
     }
 
     public class MediaCapturedEventArgs : EventArgs

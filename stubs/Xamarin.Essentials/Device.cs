@@ -13,8 +13,6 @@ namespace Xamarin.Essentials
 
         DevicePlatform(string name) => _name = name;
 
-        public static DevicePlatform Android { get; } = new DevicePlatform("Android");
-
         public static DevicePlatform iOS { get; } = new DevicePlatform("iOS");
 
         internal static DevicePlatform Create(string name) => new DevicePlatform(name);

@@ -32,7 +32,6 @@ namespace Xamarin.Essentials
 
     public enum BatteryState
     {
-        Unknown,
         Charging,
         NotCharging
     }
@@ -101,14 +100,12 @@ namespace Xamarin.Essentials
 
     public enum NetworkAccess
     {
-        Unknown,
         None,
         Internet
     }
 
     public enum ConnectionProfile
     {
-        Unknown,
         Cellular,
         WiFi
     }
@@ -133,17 +130,15 @@ namespace Xamarin.Essentials
         Medium
     }
 
+    /// <summary>
+    /// The stand-in phone answers at once, so the accuracy and the timeout asked for change
+    /// nothing.
+    /// </summary>
     public class GeolocationRequest
     {
         public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout)
         {
-            DesiredAccuracy = accuracy;
-            Timeout = timeout;
         }
-
-        public GeolocationAccuracy DesiredAccuracy { get; }
-
-        public TimeSpan Timeout { get; }
     }
 
     public class Location
