@@ -88,6 +88,7 @@ namespace Shiny
                 }
 
                 Values.SensorRead += OnRead;
+                Values.Report($"The {_name} sensor is on");
                 return Disposable.Create(() => Values.SensorRead -= OnRead);
             });
         }

@@ -212,8 +212,8 @@ namespace ZalriVo.DeviceCheck.Tests
             using var server = new Server();
             using var phone = new Handset(server.Backend, folder);
 
-            phone.Do("wait 2.5");
-            Assert.Contains("== Welcome", phone.Screen);
+            server.WaitFor("v1/registration/check: refused");
+            Assert.Contains("== Welcome", phone.Do("wait 0.5"));
             phone.Tap("Get started");
 
             phone.WaitFor("== Phone");

@@ -21,7 +21,7 @@ namespace ZalriVo.DeviceCheck.Tests
             Action<Handset> back = p => p.Do("back");
             var chain = new (string Page, Action<Handset> Run)[]
             {
-                ("Microphone", p => { p.Tap("Start"); p.WaitFor("Read the words"); p.Do("say logo cinema taxi"); Pass(p, "Your microphone seems"); }),
+                ("Microphone", p => { p.Tap("Start"); p.WaitForReport("Microphone listening"); p.Do("say logo cinema taxi"); Pass(p, "Your microphone seems"); }),
                 ("Speaker", back), ("SpeakerEar", back),
                 ("Buttons", p => { p.Do("key volumeUp"); p.Do("key volumeDown"); p.Do("key power"); Pass(p, "Your buttons seem"); }),
                 ("Wireless", back), ("Bluetooth", back), ("Gps", back),
@@ -31,7 +31,7 @@ namespace ZalriVo.DeviceCheck.Tests
                 ("Orientation", back), ("Magnetometer", back),
                 ("Root", p => { p.Tap("Start"); Pass(p, "No root or jailbreak"); }),
                 ("Biometric", back), ("Temperature", back), ("NFC", back), ("Humidity", back),
-                ("Ambient", p => { p.Tap("Start"); p.Do("wait 2.5"); p.Do("sensor ambient 10"); p.Do("sensor ambient 500"); Pass(p, "Your ambient light sensor seems"); }),
+                ("Ambient", p => { p.Tap("Start"); p.WaitForReport("The ambient sensor is on"); p.Do("sensor ambient 10"); p.Do("sensor ambient 500"); Pass(p, "Your ambient light sensor seems"); }),
             };
 
             phone.Tap("(animation control.json)");

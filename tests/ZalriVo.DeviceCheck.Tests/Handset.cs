@@ -99,6 +99,19 @@ namespace ZalriVo.DeviceCheck.Tests
         }
 
         /// <summary>
+        /// Waits until the phone has reported what one of its devices did.
+        /// </summary>
+        public void WaitForReport(string text, double seconds = 10)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            while (!Printed.Contains("* " + text))
+            {
+                Assert.True(DateTime.UtcNow < until, $"The phone did not report \"{text}\":\n{Printed}");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
         /// Taps the numbered element whose line has the text, the n-th one when there are several.
         /// </summary>
         public string Tap(string text, int nth = 1) => Do("tap " + Number(text, nth));

@@ -94,7 +94,7 @@ namespace ZalriVo.DeviceCheck.Tests
         {
             phone.Tap("(icon Bars)");
             phone.WaitFor("-- Menu");
-            phone.Do("wait 0.6");
+            phone.Do("wait 1");
             phone.Tap(option);
         }
 

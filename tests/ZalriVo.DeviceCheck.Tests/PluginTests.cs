@@ -8,12 +8,12 @@ namespace ZalriVo.DeviceCheck.Tests
     public class PluginTests
     {
         /// <summary>
-        /// Starts a check that waits two seconds before it listens, and waits with it.
+        /// Starts a check, which turns its sensor on two seconds later.
         /// </summary>
-        static void StartAndWait(Handset phone, string check)
+        static void StartSensor(Handset phone, string check, string sensor)
         {
             phone.Start(check);
-            phone.Do("wait 2.5");
+            phone.WaitForReport($"The {sensor} sensor is on");
         }
 
         [Fact]
@@ -21,7 +21,7 @@ namespace ZalriVo.DeviceCheck.Tests
         {
             using var server = new Server();
             using var phone = Handset.OnHome(server);
-            StartAndWait(phone, "Ambient light");
+            StartSensor(phone, "Ambient light", "ambient");
 
             phone.Do("sensor ambient 120");
             phone.Do("sensor ambient 120");
@@ -41,7 +41,7 @@ namespace ZalriVo.DeviceCheck.Tests
         {
             using var server = new Server();
             using var phone = Handset.OnHome(server);
-            StartAndWait(phone, check);
+            StartSensor(phone, check, reading.Split(' ')[0]);
 
             phone.Do("sensor " + reading);
 
@@ -71,7 +71,7 @@ namespace ZalriVo.DeviceCheck.Tests
         {
             using var server = new Server();
             using var phone = Handset.OnHome(server);
-            StartAndWait(phone, "Proximity");
+            StartSensor(phone, "Proximity", "proximity");
 
             phone.Do("sensor proximity far");
 
@@ -133,7 +133,7 @@ namespace ZalriVo.DeviceCheck.Tests
             using var server = new Server();
             using var phone = Handset.OnHome(server);
             phone.Start("Microphone");
-            phone.WaitFor("Read the words above out loud.");
+            phone.WaitForReport("Microphone listening");
 
             phone.Do("say Alarm taxi design");
 
@@ -146,7 +146,7 @@ namespace ZalriVo.DeviceCheck.Tests
             using var server = new Server();
             using var phone = Handset.OnHome(server);
             phone.Start("Microphone");
-            phone.WaitFor("Read the words above out loud.");
+            phone.WaitForReport("Microphone listening");
 
             phone.Do("say alarm taxi, logo");
 
