@@ -9,7 +9,7 @@ namespace Hardware
 {
     public static class Values
     {
-        static readonly Dictionary<string, string> Defaults = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        static readonly Dictionary<string, string> Current = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             // Telephony and network.
             ["phone"] = "",
@@ -58,13 +58,10 @@ namespace Hardware
             "haptics", "vibration", "ambient", "barometer", "humidity", "magnetometer", "proximity", "temperature"
         };
 
-        static readonly Dictionary<string, string> Current = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-
         static Values()
         {
             foreach (var feature in Features)
-                Defaults["supported." + feature] = "yes";
-            Reset();
+                Current["supported." + feature] = "yes";
         }
 
         /// <summary>
@@ -79,26 +76,17 @@ namespace Hardware
         public static event Action<string> Said;
 
         /// <summary>
-        /// Raised when the phone boots again, so stand-ins drop the listeners of the last run.
-        /// </summary>
-        public static event Action Resetting;
-
-        /// <summary>
         /// Where devices report what they do (the flashlight turns on, a sound plays).
         /// </summary>
         public static Action<string> Report = Console.WriteLine;
 
-        public static IEnumerable<string> Names => Defaults.Keys.OrderBy(k => k, StringComparer.OrdinalIgnoreCase);
-
-        public static void Reset()
+        public static IEnumerable<string> Names
         {
-            lock (Current)
+            get
             {
-                Current.Clear();
-                foreach (var pair in Defaults)
-                    Current[pair.Key] = pair.Value;
+                lock (Current)
+                    return Current.Keys.OrderBy(k => k, StringComparer.OrdinalIgnoreCase).ToList();
             }
-            Resetting?.Invoke();
         }
 
         public static string Get(string name)

@@ -58,7 +58,6 @@ namespace StandIn
 
         bool Boot(string server, string dataFolder)
         {
-            Values.Reset();
             Values.Report = line => Write("* " + line);
             Device.PlatformServices = new PlatformServices(_ui, () => Close("The app has closed."), Path.Combine(dataFolder, "storage"));
             Device.Info = new PhoneDeviceInfo();

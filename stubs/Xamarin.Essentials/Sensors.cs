@@ -35,7 +35,6 @@ namespace Xamarin.Essentials
                 if (IsMonitoring && sensor == _name && values.Length == _count)
                     _reading(values);
             };
-            Values.Resetting += () => IsMonitoring = false;
         }
 
         public bool IsMonitoring { get; private set; }
@@ -83,8 +82,6 @@ namespace Xamarin.Essentials
             _last = reading;
         });
 
-        static Accelerometer() => Values.Resetting += () => { ReadingChanged = null; ShakeDetected = null; };
-
         public static event EventHandler<AccelerometerChangedEventArgs> ReadingChanged;
 
         public static event EventHandler ShakeDetected;
@@ -120,8 +117,6 @@ namespace Xamarin.Essentials
             ReadingChanged?.Invoke(null, new GyroscopeChangedEventArgs(new GyroscopeData(
                 new Vector3((float)values[0], (float)values[1], (float)values[2])))));
 
-        static Gyroscope() => Values.Resetting += () => ReadingChanged = null;
-
         public static event EventHandler<GyroscopeChangedEventArgs> ReadingChanged;
 
         public static bool IsMonitoring => Feed.IsMonitoring;
@@ -150,8 +145,6 @@ namespace Xamarin.Essentials
         static readonly SensorFeed Feed = new SensorFeed("compass", "compass", 1, values =>
             ReadingChanged?.Invoke(null, new CompassChangedEventArgs(new CompassData(values[0]))));
 
-        static Compass() => Values.Resetting += () => ReadingChanged = null;
-
         public static event EventHandler<CompassChangedEventArgs> ReadingChanged;
 
         public static bool IsMonitoring => Feed.IsMonitoring;
@@ -169,8 +162,6 @@ namespace Xamarin.Essentials
     {
         static readonly SensorFeed Feed = new SensorFeed("orientation", "orientation", 4, values =>
             ReadingChanged?.Invoke(null, new OrientationSensorChangedEventArgs()));
-
-        static OrientationSensor() => Values.Resetting += () => ReadingChanged = null;
 
         public static event EventHandler<OrientationSensorChangedEventArgs> ReadingChanged;
 
