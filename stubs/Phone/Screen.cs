@@ -114,7 +114,7 @@ namespace StandIn
             }
         }
 
-        public static bool IsTappable(Element element) => element switch
+        static bool IsTappable(Element element) => element switch
         {
             Button _ => true,
             ImageButton _ => true,
@@ -150,7 +150,7 @@ namespace StandIn
                 _text.AppendLine(Number(entry) + Describe(entry));
                 return;
             }
-            else if (!inTappable && Describe(element, false) is string text)
+            else if (!inTappable && Show(element) is string text)
             {
                 _text.AppendLine(text);
             }
@@ -181,7 +181,7 @@ namespace StandIn
         {
             if (element is VisualElement visual && !visual.IsVisible || !top && IsTappable(element))
                 return;
-            if (Describe(element, top) is string text)
+            if (Show(element) is string text)
                 parts.Add(text);
             if (!(element is Entry))
                 foreach (var child in Children(element))
@@ -191,7 +191,7 @@ namespace StandIn
         /// <summary>
         /// What one element shows by itself: a text, an entry, an image or an animation.
         /// </summary>
-        static string Describe(Element element, bool tapped)
+        static string Show(Element element)
         {
             switch (element)
             {
