@@ -186,10 +186,7 @@ namespace ZalriVo.DeviceCheck.Tests
         /// </summary>
         static string RegisteredFolder(Server server)
         {
-            using var phone = new Handset(server.Backend);
-            phone.Do("set areaCode +44");
-            phone.Tap("Get started");
-            phone.WaitFor("== Home");
+            using var phone = Handset.OnHome(server);
             return phone.DataFolder;
         }
 

@@ -50,9 +50,9 @@ namespace ZalriVo.DeviceCheck.Tests
         /// <summary>
         /// A phone registered automatically (outside Turkey), on Home.
         /// </summary>
-        public static Handset OnHome(Server server, string dataFolder = null)
+        public static Handset OnHome(Server server)
         {
-            var phone = new Handset(server.Backend, dataFolder);
+            var phone = new Handset(server.Backend);
             phone.Do("set areaCode +44");
             phone.Tap("Get started");
             phone.WaitFor("== Home");
@@ -112,9 +112,9 @@ namespace ZalriVo.DeviceCheck.Tests
         }
 
         /// <summary>
-        /// Taps the numbered element whose line has the text, the n-th one when there are several.
+        /// Taps the first numbered element whose line has the text.
         /// </summary>
-        public string Tap(string text, int nth = 1) => Do("tap " + Number(text, nth));
+        public string Tap(string text) => Do("tap " + Number(text, 1));
 
         /// <summary>
         /// Types into the n-th entry on the screen.
