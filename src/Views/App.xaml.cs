@@ -26,8 +26,7 @@ namespace ZalriVo.DeviceCheck.Views
 
             InitializeComponent();
 
-            // The stored language and theme apply before the first page is built.
-            LanguageService.SetLanguage();
+            // The stored theme applies before the first page is built.
             ThemeService.SetTheme();
 
             // The leading slash resets the stack, making Welcome the root page.
@@ -36,6 +35,10 @@ namespace ZalriVo.DeviceCheck.Views
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
+            // The stored language is set here, outside the async OnInitialized, so that it lasts
+            // on the UI thread for the whole session.
+            LanguageService.SetLanguage();
+
             // One instance under both names, because PhoneDto resolves the concrete type.
             var alertService = new AlertService();
             containerRegistry.RegisterInstance<IAlertService>(alertService);

@@ -97,7 +97,7 @@ namespace StandIn
                     case "repeat":
                         var repeat = rest.Split(' ', 2);
                         for (var i = 0; i < int.Parse(repeat[0]) && !Closed; i++)
-                            foreach (var part in repeat[1].Split(';'))
+                            foreach (var part in repeat[1].Split(';').TakeWhile(_ => !Closed))
                                 _ui.Invoke(() => Execute(part.Trim()));
                         break;
                     default:
@@ -119,7 +119,28 @@ namespace StandIn
 
         public void Close() => Close("The phone is off.");
 
+        /// <summary>
+        /// Runs one command on the UI thread. A malformed command throws to the caller before the
+        /// app sees it; what the app throws while it handles the command crashes it, as on a phone.
+        /// </summary>
         bool Execute(string command)
+        {
+            var handle = Parse(command);
+            try
+            {
+                handle();
+            }
+            catch (Exception e)
+            {
+                Crashed(e);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Reads a command and gives back what it does to the app.
+        /// </summary>
+        Action Parse(string command)
         {
             var words = command.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             var verb = words.Length > 0 ? words[0] : "show";
@@ -128,40 +149,40 @@ namespace StandIn
             switch (verb)
             {
                 case "show":
-                    break;
+                    return () => { };
                 case "tap":
-                    Tap(Item(arguments[0]));
-                    break;
+                    var element = Item(arguments[0]);
+                    return () => Tap(element);
                 case "type":
                     var entry = Item(arguments[0]) as Entry ?? throw new ArgumentException(arguments[0] + " is not an entry.");
-                    Type(entry, arguments.Length > 1 ? rest.Substring(rest.IndexOf(' ') + 1) : string.Empty);
-                    break;
+                    var text = arguments.Length > 1 ? rest.Substring(rest.IndexOf(' ') + 1) : string.Empty;
+                    return () => Type(entry, text);
                 case "back":
-                    if (!_dialogs.CloseTop(TopPage))
-                        Application.Current.MainPage?.SendBackButtonPressed();
-                    break;
+                    return () =>
+                    {
+                        if (!_dialogs.CloseTop(TopPage))
+                            Application.Current.MainPage?.SendBackButtonPressed();
+                    };
                 case "key":
-                    ObserveService.Instance.SendMessage(ObserverType.KeyDown, arguments[0]);
-                    break;
+                    var key = arguments[0];
+                    return () => ObserveService.Instance.SendMessage(ObserverType.KeyDown, key);
                 case "touch":
-                    Touch(Number(arguments[0]), Number(arguments[1]));
-                    break;
+                    var (x, y) = (Number(arguments[0]), Number(arguments[1]));
+                    return () => Touch(x, y);
                 case "sensor":
-                    Values.Sensor(arguments[0], arguments.Skip(1).Select(v => v == "near" ? 1 : v == "far" ? 0 : Number(v)).ToArray());
-                    break;
+                    var (sensor, reading) = (arguments[0], arguments.Skip(1).Select(v => v == "near" ? 1 : v == "far" ? 0 : Number(v)).ToArray());
+                    return () => Values.Sensor(sensor, reading);
                 case "set":
                     if (arguments.Length == 0)
                         Write(string.Join(Environment.NewLine, Values.Names.Select(n => $"  {n} = {Values.Get(n)}")));
                     else
                         Values.Set(arguments[0], rest.Substring(arguments[0].Length).Trim());
-                    break;
+                    return () => { };
                 case "say":
-                    Values.Say(rest);
-                    break;
+                    return () => Values.Say(rest);
                 default:
                     throw new ArgumentException("Unknown command: " + verb);
             }
-            return true;
         }
 
         static double Number(string text) => double.Parse(text, CultureInfo.InvariantCulture);

@@ -137,6 +137,10 @@ namespace ZalriVo.DeviceCheck.Tests
             using (var phone = new Handset(server.Backend, folder))
             {
                 phone.WaitFor("Ana sayfa");
+                phone.Tap("Pusula");
+                Assert.Contains("] Başla", phone.WaitFor("== Compass"));
+                phone.Tap("(icon AngleLeft)");
+                phone.WaitFor("== Home");
                 Choose(phone, "English");
                 Assert.Contains("\nHome\n", phone.WaitFor("Ambient light"));
             }

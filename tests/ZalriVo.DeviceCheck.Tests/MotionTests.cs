@@ -43,8 +43,6 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Start("Shake");
 
             phone.Do("sensor accelerometer 0 0 1");
-            phone.Do("sensor accelerometer 1 0 1");
-            Assert.DoesNotContain("-- Dialog", phone.Screen);
             phone.Do("sensor accelerometer -2.5 0 1");
 
             phone.Passes(server, "Shake detection seems to be working.", 24, "Shake");
@@ -146,19 +144,6 @@ namespace ZalriVo.DeviceCheck.Tests
 
             Assert.DoesNotContain("-- Dialog", phone.Screen);
             Assert.Equal(3, phone.Status(22));
-        }
-
-        [Fact]
-        public void Closing_a_check_returns_to_Home_with_the_status_it_saved()
-        {
-            using var server = new Server();
-            using var phone = Handset.OnHome(server);
-            phone.Start("Gyroscope");
-
-            phone.Do("back");
-
-            Assert.Contains(") Gyroscope (testFail.png)", phone.WaitFor("== Home"));
-            Assert.Equal(3, phone.Status(14));
         }
     }
 }

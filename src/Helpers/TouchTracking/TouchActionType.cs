@@ -2,11 +2,8 @@ namespace ZalriVo.DeviceCheck.Helpers.TouchTracking
 {
     public enum TouchActionType
     {
-        Entered,
         Pressed,
         Moved,
-        Released,
-        Exited,
-        Cancelled
+        Released
     }
 }

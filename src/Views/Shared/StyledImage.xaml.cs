@@ -11,8 +11,6 @@ namespace ZalriVo.DeviceCheck.Views.Shared
         public ImageSource SISource
         {
             get { return (ImageSource)GetValue(SISourceProperty); }
-            // Calling SetValue here re-enters through SISourceChanged once. The second pass stores
-            // an equal value and stops there.
             set { SetValue(SISourceProperty, value); imgDisplay.Source = value; }
         }
 
