@@ -1,6 +1,7 @@
 using Microsoft.Azure.CognitiveServices.Vision.Face;
 using Microsoft.Azure.CognitiveServices.Vision.Face.Models;
 using Microsoft.Rest;
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
@@ -28,12 +29,21 @@ namespace ZalriVo.DeviceCheck.Services
         private const string ENDPOINT = "https://face-endpoint.example/";
         private const string RECOGNITION_MODEL4 = "recognition_04";
         /// <summary>
-        /// Callers cannot await this method. They read FaceServiceStatus until it leaves Running.
+        /// Callers cannot await this method. They read FaceServiceStatus until it leaves Running;
+        /// a detection that fails ends as NotFound.
         /// </summary>
         public async void Dedect(byte[] image)
         {
-            IFaceClient faceClient = Authenticate(ENDPOINT, SUBSCRIPTION_KEY);
-            await DetectFaceExtract(faceClient, image, RECOGNITION_MODEL4);
+            _faceServiceStatus = FaceServiceStatus.Running;
+            using IFaceClient faceClient = Authenticate(ENDPOINT, SUBSCRIPTION_KEY);
+            try
+            {
+                await DetectFaceExtract(faceClient, image, RECOGNITION_MODEL4);
+            }
+            catch (Exception)
+            {
+                _faceServiceStatus = FaceServiceStatus.NotFound;
+            }
         }
         public static IFaceClient Authenticate(string endpoint, string key)
         {

@@ -7,8 +7,7 @@ namespace ZalriVo.DeviceCheck.Services
     {
         public static string Google = "https://google.com";
         /// <summary>
-        /// Returns true only for a 2xx response; a network failure throws from GetAsync instead of
-        /// returning false.
+        /// Returns true only for a 2xx response; a page that can't be reached returns false.
         /// </summary>
         public static async Task<bool> GetPage(string address = null)
         {
@@ -16,11 +15,18 @@ namespace ZalriVo.DeviceCheck.Services
             {
                 address = Google;
             }
-            var httpClient = new HttpClient { BaseAddress = new System.Uri(address) };
+            using var httpClient = new HttpClient { BaseAddress = new System.Uri(address) };
 
-            var httpResponse = await httpClient.GetAsync(string.Empty);
+            try
+            {
+                using var httpResponse = await httpClient.GetAsync(string.Empty);
 
-            return httpResponse.IsSuccessStatusCode;
+                return httpResponse.IsSuccessStatusCode;
+            }
+            catch (HttpRequestException)
+            {
+                return false;
+            }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
     {
     }
 
-    public interface IFaceClient
+    public interface IFaceClient : System.IDisposable
     {
         IFaceOperations Face { get; }
     }
@@ -34,6 +34,10 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
         public string Endpoint { get; set; }
 
         public IFaceOperations Face => this;
+
+        public void Dispose()
+        {
+        }
     }
 
     public static class FaceOperationsExtensions

@@ -131,14 +131,13 @@ namespace Xamarin.Essentials
     }
 
     /// <summary>
-    /// The stand-in phone answers at once, so the accuracy and the timeout asked for change
-    /// nothing.
+    /// The accuracy asked for changes nothing; the timeout is how long a phone with no fix waits.
     /// </summary>
     public class GeolocationRequest
     {
-        public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout)
-        {
-        }
+        public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout) => Timeout = timeout;
+
+        public TimeSpan Timeout { get; }
     }
 
     public class Location
@@ -151,19 +150,23 @@ namespace Xamarin.Essentials
     public static class Geolocation
     {
         /// <summary>
-        /// "fresh" is a fix taken now, "old" one taken ten days ago, "none" no fix at all.
+        /// "fresh" is a fix taken now, "old" one taken ten days ago, "none" no fix within the
+        /// request's timeout; cancelling the token ends the wait.
         /// </summary>
-        public static Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken)
+        public static async Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken)
         {
             Feature.Require("geolocation");
             cancelToken.ThrowIfCancellationRequested();
             if (Values.Is("location", "none"))
-                return Task.FromResult<Location>(null);
-            return Task.FromResult(new Location
+            {
+                await Task.Delay(request.Timeout, cancelToken);
+                return null;
+            }
+            return new Location
             {
                 IsFromMockProvider = Values.Is("mockLocation", "yes"),
                 Timestamp = Values.Is("location", "old") ? DateTimeOffset.UtcNow.AddDays(-10) : DateTimeOffset.UtcNow
-            });
+            };
         }
     }
 }

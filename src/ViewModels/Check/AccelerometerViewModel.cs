@@ -55,7 +55,9 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
                         Xamarin.Essentials.Accelerometer.Stop();
                     Xamarin.Essentials.Accelerometer.Start(_speed);
                     // Subscribing after Start means a Start that fails does not leave a handler
-                    // attached.
+                    // attached. A second run counts afresh, with a single handler.
+                    _readingCount = 0;
+                    Xamarin.Essentials.Accelerometer.ReadingChanged -= Accelerometer_ReadingChanged;
                     Xamarin.Essentials.Accelerometer.ReadingChanged += Accelerometer_ReadingChanged;
                 }
                 catch (FeatureNotSupportedException)

@@ -62,20 +62,10 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
                     var endLevel = Xamarin.Essentials.Battery.ChargeLevel * 100;
 
                     // Observe may set ChargerDedected during the calculation when a charger is
-                    // plugged in, so the result is thrown away and only the dialog is shown.
+                    // plugged in, so the result is thrown away; CheckCharger has already shown the
+                    // dialog that ends the test.
                     if (Model.ChargerDedected)
                     {
-                        AlertService.ShowDialog(new DialogDto
-                        {
-                            DialogIconTypeId = "5",
-                            Title = LocalizeService.Localize(AppResources.Error),
-                            Message = LocalizeService.Localize(AppResources.PleaseMoveTheDeviceFromChargerAndRestartTheTest)
-                        },
-                            (string button) =>
-                            {
-                                EndTest();
-                            });
-
                         return;
                     }
 

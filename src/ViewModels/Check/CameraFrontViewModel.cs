@@ -98,7 +98,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
                 {
 
                 }
-            }, () => { });
+            }, () => { Denied(); });
         }
 
         /// <summary>

@@ -89,6 +89,10 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
                 {
                     Denied();
                 }
+                catch (OperationCanceledException)
+                {
+                    // The user left the page, and OnNavigatedFrom cancelled the request.
+                }
                 catch (Exception)
                 {
                     ExceptionOccured();

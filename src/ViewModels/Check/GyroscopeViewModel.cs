@@ -27,11 +27,12 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
             _previosData = new GyroscopeDto();
         }
         /// <summary>
-        /// Stops the sensor when the object is collected, in case OnNavigatedFrom never ran.
+        /// Unsubscribes when the object is collected, in case OnNavigatedFrom never ran. The shared
+        /// sensor is left running, because a newer page may be using it.
         /// </summary>
         ~GyroscopeViewModel()
         {
-            StopGyroscope();
+            Gyroscope.ReadingChanged -= Gyroscope_ReadingChanged;
         }
         public override void OnNavigatedFrom(INavigationParameters parameters)
         {
@@ -67,6 +68,8 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
                         Gyroscope.Stop();
                     }
                     Gyroscope.Start(_speed);
+                    _readingCount = 0;
+                    Gyroscope.ReadingChanged -= Gyroscope_ReadingChanged;
                     Gyroscope.ReadingChanged += Gyroscope_ReadingChanged;
                 }
                 catch (FeatureNotSupportedException)

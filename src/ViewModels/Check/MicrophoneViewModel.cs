@@ -14,6 +14,8 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
 {
     public class MicrophoneViewModel : TestViewModelBase<MicrophoneDto>
     {
+        private IDisposable _listening;
+
         public MicrophoneViewModel(INavigationService navigationService,
             IDialogService dialogService,
             IAlertService alertService,
@@ -28,8 +30,9 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
             if (access == AccessState.Available)
             {
                 // Each recognised phrase is judged on its own; a phrase missing at least three of
-                // the five target words fails the check.
-                speech.ListenUntilPause().Subscribe(phrase =>
+                // the five target words fails the check. Trying again ends the earlier listening.
+                _listening?.Dispose();
+                _listening = speech.ListenUntilPause().Subscribe(phrase =>
                 {
                     // The phrase is lower-cased and split on single spaces, so words joined to
                     // punctuation do not match.
@@ -99,6 +102,16 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
             {
                 ExceptionOccured();
             }
+        }
+
+        /// <summary>
+        /// Stops listening when the user leaves the page, so no result arrives after it.
+        /// </summary>
+        public override void OnNavigatedFrom(INavigationParameters parameters)
+        {
+            _listening?.Dispose();
+
+            base.OnNavigatedFrom(parameters);
         }
     }
 }

@@ -28,12 +28,12 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
         }
 
         /// <summary>
-        /// The finalizer only releases the sensor when the page never navigated away; it runs on
-        /// the finalizer thread.
+        /// The finalizer only unsubscribes when the page never navigated away; it runs on the
+        /// finalizer thread, and leaves the shared sensor to the page that may be using it now.
         /// </summary>
         ~OrientationViewModel()
         {
-            StopOrientation();
+            OrientationSensor.ReadingChanged -= OrientationSensor_ReadingChanged;
         }
 
         public override void OnNavigatedFrom(INavigationParameters parameters)
@@ -67,6 +67,8 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
                 }
 
                 OrientationSensor.Start(_speed);
+                _isPortrait = _isLandScape = false;
+                OrientationSensor.ReadingChanged -= OrientationSensor_ReadingChanged;
                 OrientationSensor.ReadingChanged += OrientationSensor_ReadingChanged;
             }
             catch (FeatureNotSupportedException)
@@ -101,8 +103,8 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
                 _isLandScape = true;
             }
 
-            // The flags are never reset, so portrait and landscape may be seen in either order,
-            // across several readings.
+            // The flags are reset only when the check starts, so portrait and landscape may be
+            // seen in either order, across several readings.
             if (_isPortrait && _isLandScape)
             {
                 StopOrientation();

@@ -24,11 +24,12 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
         }
 
         /// <summary>
-        /// The finalizer releases the accelerometer only when OnNavigatedFrom never ran.
+        /// The finalizer unsubscribes only when OnNavigatedFrom never ran; the shared accelerometer
+        /// is left to the page that may be using it now.
         /// </summary>
         ~ShakeViewModel()
         {
-            StopAccelerometer();
+            Accelerometer.ShakeDetected -= Accelerometer_ShakeDetected;
         }
 
         public override async void Do()

@@ -21,7 +21,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             tapGestureRecognizer.Command = new Command(() =>
             {
                 // Nothing happens when no command is bound or when it reports it cannot run.
-                if (ASCommand?.CanExecute(null) == true)
+                if (ASCommand?.CanExecute(ASCommandParameter) == true)
                 {
                     ASCommand.Execute(ASCommandParameter);
                 }

@@ -366,7 +366,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
         public object ACommandParameter
         {
             get => GetValue(ACommandParameterProperty);
-            // Read by the tap handler when the card is tapped; it is not passed to CanExecute.
+            // Read by the tap handler when the card is tapped, for both CanExecute and Execute.
             set => SetValue(ACommandParameterProperty, value);
         }
 
@@ -390,7 +390,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             {
                 // A null ACommand, or one whose CanExecute reports false, makes the tap do
                 // nothing; no exception is raised.
-                if (ACommand?.CanExecute(null) ?? false)
+                if (ACommand?.CanExecute(ACommandParameter) ?? false)
                 {
                     // Reads ACommandParameter at tap time, so the parameter in effect is the one
                     // most recently set, not the one set when the recognizer was built.

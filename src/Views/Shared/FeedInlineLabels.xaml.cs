@@ -383,7 +383,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             // gesture again. A null command makes the tap do nothing.
             g.Command = new Command(() =>
             {
-                if (FILCommand?.CanExecute(null) == true)
+                if (FILCommand?.CanExecute(FILCommandParameter) == true)
                 {
                     FILCommand.Execute(FILCommandParameter);
                 }

@@ -187,8 +187,8 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             InitializeComponent();
 
             // A tap does nothing when no command is attached or CanExecute returns false.
-            // CanExecute is asked with null, while Execute receives IBLCommandParameter.
-            GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => { if (IBLCommand?.CanExecute(null) ?? false) IBLCommand.Execute(IBLCommandParameter); }) });
+            // CanExecute and Execute both receive IBLCommandParameter.
+            GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => { if (IBLCommand?.CanExecute(IBLCommandParameter) ?? false) IBLCommand.Execute(IBLCommandParameter); }) });
         }
     }
 }

@@ -245,7 +245,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             tgr.Command = new Command(() =>
             {
                 // Does nothing when no command is bound or when CanExecute returns false.
-                if (LULCommand?.CanExecute(null) == true)
+                if (LULCommand?.CanExecute(LULCommandParameter) == true)
                     LULCommand.Execute(LULCommandParameter);
             });
 

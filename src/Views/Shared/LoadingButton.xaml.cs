@@ -210,7 +210,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
                 Command = new Command(() =>
                 {
                     // Nothing runs when no command is bound or CanExecute returns false.
-                    if (LBCommand?.CanExecute(null) == true)
+                    if (LBCommand?.CanExecute(LBCommandParameter) == true)
                        LBCommand?.Execute(LBCommandParameter);
                 }),
             });

@@ -332,6 +332,11 @@ namespace ZalriVo.DeviceCheck.Views.Shared
         private static void ScrollViewRefChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var control = (NavBar)bindable;
+            // The view it leaves stops driving the splitter.
+            if (oldValue is ScrollView oldSv)
+                oldSv.Scrolled -= control.SV_Scrolled;
+            else if (oldValue is CollectionView oldCv)
+                oldCv.Scrolled -= control.CV_Scrolled;
             control.ScrollViewRef = newValue;
         }
 

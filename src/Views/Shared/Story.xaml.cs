@@ -442,7 +442,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             {
                 // When SCommand is null, the ?? false makes a tap do nothing instead of throwing.
                 // The command only runs when CanExecute returns true.
-                if (SCommand?.CanExecute(null) ?? false)
+                if (SCommand?.CanExecute(SCommandParameter) ?? false)
                     SCommand.Execute(SCommandParameter);
             });
 

@@ -18,10 +18,9 @@ namespace ZalriVo.DeviceCheck.Views.Shared
 			var tap = new TapGestureRecognizer();
 			tap.Command = new Command(() =>
 			{
-				// CanExecute is checked with null rather than SSCommandParameter, so a command
-				// whose CanExecute depends on its parameter sees null here. A null SSCommand makes
-				// the tap do nothing.
-				if (SSCommand?.CanExecute(null) == true)
+				// CanExecute is checked with SSCommandParameter, the value Execute receives. A null
+				// SSCommand makes the tap do nothing.
+				if (SSCommand?.CanExecute(SSCommandParameter) == true)
 				{
 					SSCommand.Execute(SSCommandParameter);
 				}
@@ -416,7 +415,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
 			propertyChanged: SSCommandParameterChanged);
 
 		/// <summary>
-		/// Read only when the command runs. It is not passed to CanExecute.
+		/// Read only when the card is tapped, and passed to both CanExecute and Execute.
 		/// </summary>
 		public object SSCommandParameter
 		{

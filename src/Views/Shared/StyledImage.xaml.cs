@@ -100,10 +100,9 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             var tapGestureRecognizer = new TapGestureRecognizer();
             tapGestureRecognizer.Command = new Command(() =>
             {
-                // A null command makes the tap do nothing. CanExecute is always asked with null,
-                // not with SICommandParameter, so the command's check never sees the parameter
-                // that Execute receives.
-                if (SICommand?.CanExecute(null) ?? false)
+                // A null command makes the tap do nothing. CanExecute is asked with
+                // SICommandParameter, the parameter that Execute receives.
+                if (SICommand?.CanExecute(SICommandParameter) ?? false)
                 {
                     SICommand.Execute(SICommandParameter);
                 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using ZalriVo.DeviceCheck.Behaviors;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -156,10 +157,13 @@ namespace ZalriVo.DeviceCheck.Views.Shared
         public string VEMask
         {
             get => (string)GetValue(VEMaskProperty);
-            // Each assignment attaches a MaskedBehavior that holds the given mask to the text box.
+            // Each assignment replaces the text box's MaskedBehavior with one that holds the given
+            // mask.
             set
             {
                 SetValue(VEMaskProperty, value);
+                foreach (var oldMask in eInput.Behaviors.OfType<MaskedBehavior>().ToList())
+                    eInput.Behaviors.Remove(oldMask);
                 eInput.Behaviors.Add(new MaskedBehavior { Mask = value });
             }
         }

@@ -128,9 +128,9 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             var gesture = new TapGestureRecognizer()
             {
                 Command = new Command(() => {
-                    // The command runs only when VCommand is set and CanExecute(null) returns
+                    // The command runs only when VCommand is set and CanExecute(VCommandParameter) returns
                     // true. With no command bound, a tap does nothing.
-                    if (VCommand?.CanExecute(null) ?? false)
+                    if (VCommand?.CanExecute(VCommandParameter) ?? false)
                     {
                         VCommand.Execute(VCommandParameter);
                     }
