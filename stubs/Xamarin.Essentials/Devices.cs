@@ -131,13 +131,14 @@ namespace Xamarin.Essentials
     }
 
     /// <summary>
-    /// The accuracy asked for changes nothing; the timeout is how long a phone with no fix waits.
+    /// The stand-in phone answers at once, so the accuracy and the timeout asked for change
+    /// nothing.
     /// </summary>
     public class GeolocationRequest
     {
-        public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout) => Timeout = timeout;
-
-        public TimeSpan Timeout { get; }
+        public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout)
+        {
+        }
     }
 
     public class Location
@@ -150,23 +151,19 @@ namespace Xamarin.Essentials
     public static class Geolocation
     {
         /// <summary>
-        /// "fresh" is a fix taken now, "old" one taken ten days ago, "none" no fix within the
-        /// request's timeout; cancelling the token ends the wait.
+        /// "fresh" is a fix taken now, "old" one taken ten days ago, "none" no fix at all.
         /// </summary>
-        public static async Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken)
+        public static Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken)
         {
             Feature.Require("geolocation");
             cancelToken.ThrowIfCancellationRequested();
             if (Values.Is("location", "none"))
-            {
-                await Task.Delay(request.Timeout, cancelToken);
-                return null;
-            }
-            return new Location
+                return Task.FromResult<Location>(null);
+            return Task.FromResult(new Location
             {
                 IsFromMockProvider = Values.Is("mockLocation", "yes"),
                 Timestamp = Values.Is("location", "old") ? DateTimeOffset.UtcNow.AddDays(-10) : DateTimeOffset.UtcNow
-            };
+            });
         }
     }
 }

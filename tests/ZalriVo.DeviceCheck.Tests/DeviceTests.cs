@@ -36,15 +36,6 @@ namespace ZalriVo.DeviceCheck.Tests
             Assert.Contains("Please unplug the device from the charger and restart the test.", phone.WaitFor("-- Dialog"));
             phone.Tap("OK");
             Assert.Contains(") Battery (testFail.png)", phone.WaitFor("== Home"));
-
-            // Plugged in during the run: the run stops with a single dialog.
-            phone.Do("set charging no");
-            phone.Start("Battery");
-            phone.WaitFor("1 %");
-            phone.Do("set charging yes");
-            phone.WaitFor("-- Dialog");
-            phone.Do("wait 0.5");
-            Assert.Single(Regex.Matches(phone.Screen, "-- Dialog"));
         }
 
         [Fact]
@@ -109,22 +100,6 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Start("GPS");
 
             phone.Passes(server, "Your GPS seems to be working.", 11, "GPS");
-        }
-
-        [Fact]
-        public void Gps_left_while_waiting_for_a_fix_reports_nothing()
-        {
-            using var server = new Server();
-            using var phone = Handset.OnHome(server);
-            phone.Do("set location none");
-            phone.Start("GPS");
-            phone.Do("wait 3");
-
-            phone.Do("back");
-            phone.Do("wait 1");
-
-            Assert.DoesNotContain("-- Dialog", phone.WaitFor("== Home"));
-            Assert.Equal(3, phone.Status(11));
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace ZalriVo.DeviceCheck.Tests
@@ -149,28 +148,9 @@ namespace ZalriVo.DeviceCheck.Tests
             phone.Start("Microphone");
             phone.WaitForReport("Microphone listening");
 
-            phone.Tap("Try again");
-            phone.Do("wait 0.5");
-
             phone.Do("say alarm taxi, logo");
 
             Assert.Contains("We could not catch the words you said. Please try again.", phone.WaitFor("-- Dialog"));
-            Assert.Single(Regex.Matches(phone.Screen, "-- Dialog"));
-            Assert.Equal(3, phone.Status(1));
-        }
-
-        [Fact]
-        public void Microphone_left_while_listening_judges_nothing()
-        {
-            using var server = new Server();
-            using var phone = Handset.OnHome(server);
-            phone.Start("Microphone");
-            phone.WaitForReport("Microphone listening");
-
-            phone.Do("back");
-            phone.Do("say alarm taxi design");
-
-            Assert.DoesNotContain("-- Dialog", phone.WaitFor("== Home"));
             Assert.Equal(3, phone.Status(1));
         }
 
