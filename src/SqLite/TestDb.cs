@@ -25,7 +25,7 @@ namespace ZalriVo.DeviceCheck.SqLite
         /// <summary>
         /// Removes every stored test result.
         /// </summary>
-        public void Alter()
+        public void DeleteAll()
         {
             Database.DeleteAll<TestDbEntity>();
         }

@@ -144,8 +144,8 @@ namespace ZalriVo.DeviceCheck.ViewModels
         /// and a paged reading of the same response body. Silence leaves IsBusy alone. When
         /// validate is true, a failing Validate throws into the catch like any other error.
         /// </summary>
-        public async Task Call<TInput, TKOutput>(string path, TInput entity, IList<TInput> entities, Action<TKOutput, PageDto<TKOutput>> success,
-            Action<AMException> error = null, bool validate = false, bool silence = false) where TInput : BaseDto where TKOutput : BaseDto
+        public async Task Call<TInput, TOutput>(string path, TInput entity, IList<TInput> entities, Action<TOutput, PageDto<TOutput>> success,
+            Action<AMException> error = null, bool validate = false, bool silence = false) where TInput : BaseDto where TOutput : BaseDto
         {
             if (!silence)
             {
@@ -166,11 +166,11 @@ namespace ZalriVo.DeviceCheck.ViewModels
                 }
 
                 var result = await RestApi.Instance.Post(RestApi.CommonApi + path, entity, entities);
-                var response = JsonConvert.DeserializeObject<Response<TKOutput>>(result);
+                var response = JsonConvert.DeserializeObject<Response<TOutput>>(result);
                 // The same JSON is deserialized twice because the caller may expect either shape.
                 // The shape that does not match yields a default or partly filled Entity instead
                 // of throwing.
-                var pagingResult = JsonConvert.DeserializeObject<Response<PageDto<TKOutput>>>(result);
+                var pagingResult = JsonConvert.DeserializeObject<Response<PageDto<TOutput>>>(result);
 
                 // IsBusy is cleared before the success callback runs, so a callback that starts
                 // another call can set it again without it being reset afterwards.

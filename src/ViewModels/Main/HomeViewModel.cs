@@ -12,7 +12,6 @@ using ZalriVo.DeviceCheck.ViewModels.Check;
 using Prism.Commands;
 using Prism.Navigation;
 using Prism.Services.Dialogs;
-using DevicePro = Xamarin.Essentials.DeviceInfo;
 
 namespace ZalriVo.DeviceCheck.ViewModels.Main
 {
@@ -55,7 +54,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
             // The short delay makes the rest of the work run after the constructor has returned.
             await Task.Delay(100);
 
-            var model = DevicePro.Model;
+            var model = Xamarin.Essentials.DeviceInfo.Model;
 
             // The type ids 1 to 7 here must match the ids in the list posted below: model,
             // manufacturer, name, version, platform, idiom and device type, in that order.
@@ -66,7 +65,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
             };
             DeviceInfo.Save(deviceInfoDbEntity);
 
-            var manufacturer = DevicePro.Manufacturer;
+            var manufacturer = Xamarin.Essentials.DeviceInfo.Manufacturer;
 
             var deviceInfoDbEntity2 = new DeviceInfoDbEntity
             {
@@ -75,7 +74,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
             };
             DeviceInfo.Save(deviceInfoDbEntity2);
 
-            var name = DevicePro.Name;
+            var name = Xamarin.Essentials.DeviceInfo.Name;
 
             var deviceInfoDbEntity3 = new DeviceInfoDbEntity
             {
@@ -84,7 +83,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
             };
             DeviceInfo.Save(deviceInfoDbEntity3);
 
-            var version = DevicePro.VersionString;
+            var version = Xamarin.Essentials.DeviceInfo.VersionString;
 
             var deviceInfoDbEntity4 = new DeviceInfoDbEntity
             {
@@ -93,7 +92,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
             };
             DeviceInfo.Save(deviceInfoDbEntity4);
 
-            var platform = DevicePro.Platform;
+            var platform = Xamarin.Essentials.DeviceInfo.Platform;
 
             var deviceInfoDbEntity5 = new DeviceInfoDbEntity
             {
@@ -102,7 +101,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
             };
             DeviceInfo.Save(deviceInfoDbEntity5);
 
-            var idiom = DevicePro.Idiom;
+            var idiom = Xamarin.Essentials.DeviceInfo.Idiom;
 
             var deviceInfoDbEntity6 = new DeviceInfoDbEntity
             {
@@ -111,7 +110,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
             };
             DeviceInfo.Save(deviceInfoDbEntity6);
 
-            var type = DevicePro.DeviceType;
+            var type = Xamarin.Essentials.DeviceInfo.DeviceType;
 
             var deviceInfoDbEntity7 = new DeviceInfoDbEntity
             {

@@ -33,7 +33,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
                         // Uses the static navigation service stored by MenuViewModel, because this
                         // DTO has no service of its own. It is null until a MenuViewModel has been
                         // constructed.
-                        MenuViewModel.NS.NavigateAsync("/NavigationPage/Home");
+                        MenuViewModel.SharedNavigationService.NavigateAsync("/NavigationPage/Home");
                     }
                 }
             }
@@ -52,7 +52,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
                     if (SettingService.ThemeType != (int)ThemeService.ThemeTypes.Dark)
                     {
                         ThemeService.SetTheme((int)ThemeService.ThemeTypes.Dark);
-                        MenuViewModel.NS.NavigateAsync("/NavigationPage/Home");
+                        MenuViewModel.SharedNavigationService.NavigateAsync("/NavigationPage/Home");
                     }
                 }
             }
@@ -71,7 +71,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
                     if (SettingService.LanguageType != (int)LanguageService.LanguageTypes.Tr)
                     {
                         LanguageService.SetLanguage((int)LanguageService.LanguageTypes.Tr);
-                        MenuViewModel.NS.NavigateAsync("/NavigationPage/Home");
+                        MenuViewModel.SharedNavigationService.NavigateAsync("/NavigationPage/Home");
                     }
                 }
             }
@@ -90,7 +90,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
                     if (SettingService.LanguageType != (int)LanguageService.LanguageTypes.En)
                     {
                         LanguageService.SetLanguage((int)LanguageService.LanguageTypes.En);
-                        MenuViewModel.NS.NavigateAsync("/NavigationPage/Home");
+                        MenuViewModel.SharedNavigationService.NavigateAsync("/NavigationPage/Home");
                     }
                 }
             }
@@ -103,7 +103,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
         /// Static so that MenuViewModelDto can reach it. The most recently created menu overwrites
         /// it.
         /// </summary>
-        public static INavigationService NS;
+        public static INavigationService SharedNavigationService;
         
         private MenuViewModelDto _model;
         public MenuViewModelDto Model
@@ -123,7 +123,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
         public MenuViewModel(INavigationService navigationService, IDialogService dialogService, IAlertService alertService, IPermissionService permissionService
             ) : base(navigationService, dialogService, alertService, permissionService)
         {
-            NS = navigationService;
+            SharedNavigationService = navigationService;
             
             AboutCommand = new DelegateCommand(AboutUs);
         }

@@ -37,26 +37,26 @@ namespace ZalriVo.DeviceCheck.Views.Check {
                                 // example, a width of 361 gives 60, so there are 6 columns.
                                 var frameSize = (int) (StyleService.Current.WholeAreaUnderNavBarWidth / 6.00);
 
-                                var xSqureNacount = (int) (StyleService.Current.WholeAreaUnderNavBarWidth / frameSize);
-                                var ySqureNacount = (int) (StyleService.Current.WholeAreaUnderNavBarHeight / frameSize);
+                                var columnCount = (int) (StyleService.Current.WholeAreaUnderNavBarWidth / frameSize);
+                                var rowCount = (int) (StyleService.Current.WholeAreaUnderNavBarHeight / frameSize);
                                 // Rows and columns are counted before this increment, so each cell
                                 // is one unit wider than the division. With the numbers above, 6
                                 // cells of 61 span 366, which covers the truncated remainder.
                                 frameSize += 1;
 
                                 //Create RowDefinition
-                                for (var i = 0; i < ySqureNacount; i++) {
+                                for (var i = 0; i < rowCount; i++) {
                                         grid.RowDefinitions.Add (new RowDefinition { Height = frameSize });
                                 }
 
                                 //Create ColumnDefinition
-                                for (var i = 0; i < xSqureNacount; i++) {
+                                for (var i = 0; i < columnCount; i++) {
                                         grid.ColumnDefinitions.Add (new ColumnDefinition { Width = frameSize });
                                 }
 
                                 var count = 0;
-                                for (var i = 0; i < ySqureNacount; i++) {
-                                        for (var j = 0; j < xSqureNacount; j++) {
+                                for (var i = 0; i < rowCount; i++) {
+                                        for (var j = 0; j < columnCount; j++) {
                                                 var frame = new PancakeView {
                                                         WidthRequest = frameSize,
                                                         HeightRequest = frameSize,
@@ -122,9 +122,9 @@ namespace ZalriVo.DeviceCheck.Views.Check {
                                         // cell under the finger. Only that one cell is lit per
                                         // event.
                                         for (var i = _frames.Count - 1; i >= 0; i--) {
-                                                var frmTmp = DependencyService.Get<IScreenService> ()
+                                                var cellRect = DependencyService.Get<IScreenService> ()
                                                         .GetScreenCoordinates (_frames[i].View);
-                                                if (frmTmp.X < touchX && frmTmp.Y < touchY) {
+                                                if (cellRect.X < touchX && cellRect.Y < touchY) {
                                                         _frames[i].View.BackgroundColor =
                                                                 (Color) Application.Current.Resources["BackgroundColorButton"];
                                                         _frames[i].IsOk = true;
