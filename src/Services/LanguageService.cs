@@ -13,16 +13,16 @@ namespace ZalriVo.DeviceCheck.Services
         }
 
         /// <summary>
-        /// Language id 2 selects tr-TR and any other value en-US. With no argument, stored setting
-        /// 2 overrides the thread culture. With an argument, the value is applied and saved.
+        /// Tr selects tr-TR and any other value en-US. With no argument, the stored language
+        /// setting overrides the thread culture. With an argument, the value is applied and saved.
         /// </summary>
         public static void SetLanguage(int? languageTypeId = null)
         {
-            var languageTypeIdDef = Thread.CurrentThread.CurrentCulture.Name == "tr-TR" ? 2 : 1;
+            var languageTypeIdDef = Thread.CurrentThread.CurrentCulture.Name == "tr-TR" ? (int)LanguageTypes.Tr : (int)LanguageTypes.En;
 
             if (languageTypeId == null)
             {
-                var setting = Database.Setting.Get(2);
+                var setting = Database.Setting.Get((int)SettingValues.Language);
 
                 if (setting is not null)
                 {
@@ -34,10 +34,10 @@ namespace ZalriVo.DeviceCheck.Services
             {
                 languageTypeIdDef = languageTypeId.Value;
 
-                Database.Setting.Save(new SettingDbEntity { SettingTypeId = 2, IValue = languageTypeIdDef });
+                Database.Setting.Save(new SettingDbEntity { SettingTypeId = (int)SettingValues.Language, IValue = languageTypeIdDef });
             }
 
-            var newCulture = new CultureInfo(languageTypeIdDef == 2 ? "tr-TR" : "en-US");
+            var newCulture = new CultureInfo(languageTypeIdDef == (int)LanguageTypes.Tr ? "tr-TR" : "en-US");
 
             // Both thread cultures and AppResources.Culture are set so formatting and resource
             // lookup switch together.

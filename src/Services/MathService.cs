@@ -39,7 +39,7 @@ namespace ZalriVo.DeviceCheck.Services
                 if (i % 100 == 0)
                 {
                     await Task.Delay(1);
-                    ObserveService.Instance.SendMessage("PI", i);
+                    ObserveService.Instance.SendMessage(ObserverType.PI, i);
                     await Task.Delay(1);
                 }
 

@@ -6,18 +6,18 @@ namespace ZalriVo.DeviceCheck.Services
     public static class SettingService
     {
         /// <summary>
-        /// Reads the saved setting on every access and falls back to 1 when there is no row or its
-        /// IValue is null.
+        /// Reads the saved setting on every access and falls back to English when there is no row
+        /// or its IValue is null.
         /// </summary>
         public static int LanguageType
         {
             get
             {
-                var languageType = 1;
+                var languageType = (int)Languages.English;
                 var setting = Setting.Get((int)SettingValues.Language);
                 if (setting != null)
                 {
-                    languageType = setting.IValue ?? 1;
+                    languageType = setting.IValue ?? (int)Languages.English;
                 }
 
                 return languageType;

@@ -36,7 +36,7 @@ namespace ZalriVo.DeviceCheck.SqLite
 
         /// <summary>
         /// Upsert that overwrites all five value columns. Saving with only IValue set clears any
-        /// other value stored under that id, as LanguageService does for id 2.
+        /// other value stored under that id, as LanguageService does for the language.
         /// </summary>
         public void Save(SettingDbEntity item)
         {

@@ -31,7 +31,7 @@ namespace ZalriVo.DeviceCheck.Model.Entry
             set => SetProperty(ref _fourthDigit, value);
         }
         /// <summary>
-        /// A blank digit throws a plain Exception carrying a fixed text, not AMException, so
+        /// A blank digit throws a plain Exception carrying a message key, not AMException, so
         /// handlers that catch only AMException will not see it.
         /// </summary>
         public override bool Validate(int step = 0)
@@ -39,7 +39,7 @@ namespace ZalriVo.DeviceCheck.Model.Entry
             if (string.IsNullOrWhiteSpace(FirstDigit) || string.IsNullOrWhiteSpace(SecondDigit)
                 || string.IsNullOrWhiteSpace(ThirdDigit) || string.IsNullOrWhiteSpace(FourthDigit))
             {
-                throw new Exception("PleaseEnterAllInformation");
+                throw new Exception(AppResources.PleaseEnterAllInformation);
             }
 
             return base.Validate(step);

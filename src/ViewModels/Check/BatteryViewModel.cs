@@ -117,7 +117,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
         /// </summary>
         public void Observe(string observeType, object item)
         {
-            if (observeType == "PI")
+            if (observeType == ObserverType.PI)
             {
                 if (CheckCharger())
                 {

@@ -61,7 +61,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
         /// </summary>
         public void Observe(string observeType, object item)
         {
-            if (observeType == "KeyDown")
+            if (observeType == ObserverType.KeyDown)
             {
                 if (item.ToString() == "volumeUp")
                 {

@@ -97,9 +97,9 @@ namespace ZalriVo.DeviceCheck.ViewModels.Entry
             JustCheckHelpCommand = new DelegateCommand(JustCheckHelpAction);
             MerchandiserCommand = new DelegateCommand(MerchandiserAction);
             MerchandiserHelpCommand = new DelegateCommand(MerchandiserHelpAction);
-            // ThemeType 2 selects the dark background. Any other value falls back to the light
+            // The dark theme selects the dark background. Any other value falls back to the light
             // image.
-            Model = new StartDto { BackgroundImage = SettingService.ThemeType == 2 ? "resource://ZalriVo.DeviceCheck.Resources.DarkAndLight.dark10.jpg" : "resource://ZalriVo.DeviceCheck.Resources.DarkAndLight.light10.jpg" };
+            Model = new StartDto { BackgroundImage = SettingService.ThemeType == (int)Themes.Dark ? "resource://ZalriVo.DeviceCheck.Resources.DarkAndLight.dark10.jpg" : "resource://ZalriVo.DeviceCheck.Resources.DarkAndLight.light10.jpg" };
             // Runs at construction, so a user who is already registered goes straight to Home
             // without pressing anything.
             RegisterAndCheckAction();

@@ -136,8 +136,8 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             anim.AnimationSource = AnimationSource.EmbeddedResource;
 
             // The theme is read once here, so a later theme change does not swap the animation
-            // file. A ThemeType of 1 selects the light file and any other value the dark one.
-            if (SettingService.ThemeType == 1)
+            // file. The light theme selects the light file and any other value the dark one.
+            if (SettingService.ThemeType == (int)Themes.Light)
             {
                 anim.Animation = "Resources.LottieAnims.checkLight.json";
             }
