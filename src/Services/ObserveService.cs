@@ -27,7 +27,7 @@ namespace ZalriVo.DeviceCheck.Services
 
         public void UnRegister(IObserver observer)
         {
-            _observers.TryRemove(observer.Id, out observer);
+            _observers.TryRemove(observer.Id, out _);
         }
 
         public void SendMessage(string observeType, object item)
@@ -40,7 +40,7 @@ namespace ZalriVo.DeviceCheck.Services
                 {
                     observer.Value.Observe(observeType, item);
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
             }

@@ -28,8 +28,8 @@ namespace ZalriVo.DeviceCheck.Services
         /// </summary>
         public async Task<PermissionStatus> CheckAndRequest<T>(Action grantedAction = null, Action failedAction = null, bool showWarning = false) where T : BasePermission, new()
         {
-            T t = Activator.CreateInstance<T>(); // Create T.
-            var permissionStatus = await t.CheckStatusAsync();
+            var permission = new T();
+            var permissionStatus = await permission.CheckStatusAsync();
 
             // Check the current permission status.
             if (permissionStatus == PermissionStatus.Granted)

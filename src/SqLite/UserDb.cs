@@ -29,13 +29,11 @@ namespace ZalriVo.DeviceCheck.SqLite
             Database.DeleteAll<UserDbEntity>();
 
 
-            var entityItem = new UserDbEntity
+            Database.Insert(new UserDbEntity
             {
                 PhoneNumber = entity.PhoneNumber,
                 Token = entity.Token
-            };
-
-            Database.Insert(entityItem);
+            });
         }
     }
 

@@ -208,8 +208,7 @@ namespace ZalriVo.DeviceCheck.ViewModels
                     }
                     else
                     {
-                        var exception = new AMException(e.Message);
-                        error(exception);
+                        error(new AMException(e.Message));
                     }
                 }
             }

@@ -15,7 +15,6 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
     {
         private IBarometer _barometer;
         private IDisposable _disposeBarometer;
-        private double? _next;
 
         public BarometerViewModel(INavigationService navigationService,
                                         IDialogService dialogService,

@@ -35,19 +35,19 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
 
                     Success(AppResources.YourVibrationSeemsToBeWorking.Localize());
                 }
-                catch (FeatureNotSupportedException fnsEx)
+                catch (FeatureNotSupportedException)
                 {
                     NotSupported();
                 }
-                catch (FeatureNotEnabledException fneEx)
+                catch (FeatureNotEnabledException)
                 {
                     FeatureNotEnabled();
                 }
-                catch (PermissionException pEx)
+                catch (PermissionException)
                 {
                     Denied();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     ExceptionOccured();
                 }

@@ -74,8 +74,7 @@ namespace ZalriVo.DeviceCheck.ViewModels.Entry
                 // Outside the "+90" area code, no phone verification happens. A random
                 // ten-character key is saved as the phone number so that AuthHelper.Auth.Username
                 // has a value for the auto-register call.
-                var userCreated = new UserDbEntity() { PhoneNumber = SecurityHelper.CreateRandomStringKey(10), Token = null };
-                Database.User.Save(userCreated);
+                Database.User.Save(new UserDbEntity() { PhoneNumber = SecurityHelper.CreateRandomStringKey(10), Token = null });
                 await Call<RegisterDto, UserDto>("v1/registration/register/auto", new RegisterDto { PhoneNumber = AuthHelper.Auth.Username, WebsiteTypeId = SettingService.WebSiteTypeId, Country = Model.CountryCode }, null, async (result, pageResult) =>
                 {
                     // The saved row is replaced with one that carries the server token, under the

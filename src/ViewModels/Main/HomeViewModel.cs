@@ -58,66 +58,59 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
 
             // The type ids 1 to 7 here must match the ids in the list posted below: model,
             // manufacturer, name, version, platform, idiom and device type, in that order.
-            var deviceInfoDbEntity = new DeviceInfoDbEntity
+            DeviceInfo.Save(new DeviceInfoDbEntity
             {
                 DeviceInfoTypeId = 1,
                 Value = model
-            };
-            DeviceInfo.Save(deviceInfoDbEntity);
+            });
 
             var manufacturer = Xamarin.Essentials.DeviceInfo.Manufacturer;
 
-            var deviceInfoDbEntity2 = new DeviceInfoDbEntity
+            DeviceInfo.Save(new DeviceInfoDbEntity
             {
                 DeviceInfoTypeId = 2,
                 Value = manufacturer
-            };
-            DeviceInfo.Save(deviceInfoDbEntity2);
+            });
 
             var name = Xamarin.Essentials.DeviceInfo.Name;
 
-            var deviceInfoDbEntity3 = new DeviceInfoDbEntity
+            DeviceInfo.Save(new DeviceInfoDbEntity
             {
                 DeviceInfoTypeId = 3,
                 Value = name
-            };
-            DeviceInfo.Save(deviceInfoDbEntity3);
+            });
 
             var version = Xamarin.Essentials.DeviceInfo.VersionString;
 
-            var deviceInfoDbEntity4 = new DeviceInfoDbEntity
+            DeviceInfo.Save(new DeviceInfoDbEntity
             {
                 DeviceInfoTypeId = 4,
                 Value = version
-            };
-            DeviceInfo.Save(deviceInfoDbEntity4);
+            });
 
             var platform = Xamarin.Essentials.DeviceInfo.Platform;
 
-            var deviceInfoDbEntity5 = new DeviceInfoDbEntity
+            DeviceInfo.Save(new DeviceInfoDbEntity
             {
                 DeviceInfoTypeId = 5,
                 Value = platform.ToString()
-            };
-            DeviceInfo.Save(deviceInfoDbEntity5);
+            });
 
             var idiom = Xamarin.Essentials.DeviceInfo.Idiom;
 
-            var deviceInfoDbEntity6 = new DeviceInfoDbEntity
+            DeviceInfo.Save(new DeviceInfoDbEntity
             {
                 DeviceInfoTypeId = 6,
                 Value = idiom.ToString()
-            };
-            DeviceInfo.Save(deviceInfoDbEntity6);
+            });
 
             var type = Xamarin.Essentials.DeviceInfo.DeviceType;
 
-            var deviceInfoDbEntity7 = new DeviceInfoDbEntity
+            DeviceInfo.Save(new DeviceInfoDbEntity
             {
                 DeviceInfoTypeId = 7,
                 Value = type.ToString()
-            };
-            DeviceInfo.Save(deviceInfoDbEntity7);
+            });
 
             // The entity is null and the values go as a list. The success and error callbacks are
             // null, validation is off and silence is on, so IsBusy is not touched, but a failure
@@ -186,90 +179,90 @@ namespace ZalriVo.DeviceCheck.ViewModels.Main
                     // Marks a full run, so each test page can pass on the id of the next test and
                     // OnNavigatedTo forwards to it.
                     TestHelper.AllRun = true;
-                    await NavigationService.NavigateAsync(1.ToString());
+                    await NavigationService.NavigateAsync("1");
                     break;
                 case "speaker":
-                    await NavigationService.NavigateAsync(2.ToString());
+                    await NavigationService.NavigateAsync("2");
                     break;
                 case "speakerEar":
-                    await NavigationService.NavigateAsync(3.ToString());
+                    await NavigationService.NavigateAsync("3");
                     break;
                 case "buttons":
-                    await NavigationService.NavigateAsync(6.ToString());
+                    await NavigationService.NavigateAsync("6");
                     break;
                 case "wireless":
-                    await NavigationService.NavigateAsync(9.ToString());
+                    await NavigationService.NavigateAsync("9");
                     break;
                 case "gps":
-                    await NavigationService.NavigateAsync(11.ToString());
+                    await NavigationService.NavigateAsync("11");
                     break;
                 case "vibrate":
-                    await NavigationService.NavigateAsync(12.ToString());
+                    await NavigationService.NavigateAsync("12");
                     break;
                 case "battery":
-                    await NavigationService.NavigateAsync(13.ToString());
+                    await NavigationService.NavigateAsync("13");
                     break;
                 case "gyroscope":
-                    await NavigationService.NavigateAsync(14.ToString());
+                    await NavigationService.NavigateAsync("14");
                     break;
                 case "accelerometer":
-                    await NavigationService.NavigateAsync(17.ToString());
+                    await NavigationService.NavigateAsync("17");
                     break;
                 case "flashLight":
-                    await NavigationService.NavigateAsync(19.ToString());
+                    await NavigationService.NavigateAsync("19");
                     break;
                 case "charger":
-                    await NavigationService.NavigateAsync(20.ToString());
+                    await NavigationService.NavigateAsync("20");
                     break;
                 case "shake":
-                    await NavigationService.NavigateAsync(24.ToString());
+                    await NavigationService.NavigateAsync("24");
                     break;
                 case "compass":
-                    await NavigationService.NavigateAsync(21.ToString());
+                    await NavigationService.NavigateAsync("21");
                     break;
                 // The microphone goes to the same page, 1, as the start of a full run, but without
                 // setting AllRun.
                 case "microphone":
-                    await NavigationService.NavigateAsync(1.ToString());
+                    await NavigationService.NavigateAsync("1");
                     break;
                 case "root":
-                    await NavigationService.NavigateAsync(29.ToString());
+                    await NavigationService.NavigateAsync("29");
                     break;
                 case "biometric":
-                    await NavigationService.NavigateAsync(30.ToString());
+                    await NavigationService.NavigateAsync("30");
                     break;
                 case "bluetooth":
-                    await NavigationService.NavigateAsync(10.ToString());
+                    await NavigationService.NavigateAsync("10");
                     break;
                 case "proximity":
-                    await NavigationService.NavigateAsync(18.ToString());
+                    await NavigationService.NavigateAsync("18");
                     break;
                 case "barometer":
-                    await NavigationService.NavigateAsync(23.ToString());
+                    await NavigationService.NavigateAsync("23");
                     break;
                 case "magnetometer":
-                    await NavigationService.NavigateAsync(28.ToString());
+                    await NavigationService.NavigateAsync("28");
                     break;
                 case "temperature":
-                    await NavigationService.NavigateAsync(31.ToString());
+                    await NavigationService.NavigateAsync("31");
                     break;
                 case "haptic":
-                    await NavigationService.NavigateAsync(25.ToString());
+                    await NavigationService.NavigateAsync("25");
                     break;
                 case "orientation":
-                    await NavigationService.NavigateAsync(27.ToString());
+                    await NavigationService.NavigateAsync("27");
                     break;
                 case "nfc":
-                    await NavigationService.NavigateAsync(32.ToString());
+                    await NavigationService.NavigateAsync("32");
                     break;
                 case "humidity":
-                    await NavigationService.NavigateAsync(33.ToString());
+                    await NavigationService.NavigateAsync("33");
                     break;
                 case "ambient":
-                    await NavigationService.NavigateAsync(34.ToString());
+                    await NavigationService.NavigateAsync("34");
                     break;
                 case "touch":
-                    await NavigationService.NavigateAsync(22.ToString());
+                    await NavigationService.NavigateAsync("22");
                     break;
             }
         }

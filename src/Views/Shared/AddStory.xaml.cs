@@ -382,13 +382,13 @@ namespace ZalriVo.DeviceCheck.Views.Shared
 
         public object ASCommandParameter
         {
-            get { return (object)GetValue(ASCommandParameterProperty); }
+            get { return GetValue(ASCommandParameterProperty); }
             set { SetValue(ASCommandParameterProperty, value); }
         }
 
         static void ASCommandParameterChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            ((AddStory)bindable).ASCommandParameter = (object)newValue;
+            ((AddStory)bindable).ASCommandParameter = newValue;
         }
 
         #endregion

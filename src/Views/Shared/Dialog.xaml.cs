@@ -104,7 +104,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
                 button.Style = (Style)FindResource(styleKey);
                 button.LBTextColor = (Color)FindResource(textColorKey);
                 button.HorizontalOptions = LayoutOptions.FillAndExpand;
-                button.LBText = (string)((IMarkupExtension)new LocalizeExtension { Text = textKey }).ProvideValue(null);
+                button.LBText = (string)new LocalizeExtension { Text = textKey }.ProvideValue(null);
                 return button;
             }
 

@@ -301,7 +301,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
 
         public object ScrollViewRef
         {
-            get => (object)GetValue(ScrollViewRefProperty);
+            get => GetValue(ScrollViewRefProperty);
             set
             {
                 SetValue(ScrollViewRefProperty, value);

@@ -284,7 +284,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
 			set
 			{
 				SetValue(SSTitleColorProperty, value);
-				lblTitle.TextColor = (Color)value;
+				lblTitle.TextColor = value;
 			}
 		}
 
@@ -419,7 +419,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
 		/// </summary>
 		public object SSCommandParameter
 		{
-			get { return (object)GetValue(SSCommandParameterProperty); }
+			get { return GetValue(SSCommandParameterProperty); }
 			set
 			{
 				SetValue(SSCommandParameterProperty, value);

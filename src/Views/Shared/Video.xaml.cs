@@ -108,13 +108,13 @@ namespace ZalriVo.DeviceCheck.Views.Shared
 
         public object VCommandParameter
         {
-            get => (object)GetValue(VCommandParameterProperty);
+            get => GetValue(VCommandParameterProperty);
             set => SetValue(VCommandParameterProperty, value);
         }
 
         static void VCommandParameterChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            ((Video)bindable).VCommandParameter = (object)newValue;
+            ((Video)bindable).VCommandParameter = newValue;
         }
 
         /// <summary>
