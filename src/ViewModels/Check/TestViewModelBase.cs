@@ -198,10 +198,10 @@ namespace ZalriVo.DeviceCheck.ViewModels.Check
         /// </summary>
         public async void EndTest()
         {
-            var par = new NavigationParameters();
-            par.Add(NavigationParameterTestTypeIdNext, TestTypeIdNext);
+            var parameters = new NavigationParameters();
+            parameters.Add(NavigationParameterTestTypeIdNext, TestTypeIdNext);
 
-            await NavigationService.GoBackAsync(par);
+            await NavigationService.GoBackAsync(parameters);
         }
 
         /// <summary>

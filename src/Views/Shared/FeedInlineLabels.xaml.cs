@@ -377,11 +377,11 @@ namespace ZalriVo.DeviceCheck.Views.Shared
         {
             InitializeComponent();
 
-            var g = new TapGestureRecognizer();
+            var tapGestureRecognizer = new TapGestureRecognizer();
             // FILCommand and FILCommandParameter are read when the tap happens, not when the
             // recognizer is built. Rebinding either one later takes effect without registering the
             // gesture again. A null command makes the tap do nothing.
-            g.Command = new Command(() =>
+            tapGestureRecognizer.Command = new Command(() =>
             {
                 if (FILCommand?.CanExecute(FILCommandParameter) == true)
                 {
@@ -390,7 +390,7 @@ namespace ZalriVo.DeviceCheck.Views.Shared
             });
             // The recognizer is attached to the card itself, so a tap anywhere on it counts,
             // including on the picture and the labels.
-            GestureRecognizers.Add(g);
+            GestureRecognizers.Add(tapGestureRecognizer);
         }
     }
 }

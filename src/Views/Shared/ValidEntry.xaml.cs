@@ -355,12 +355,12 @@ namespace ZalriVo.DeviceCheck.Views.Shared
         /// async void, callers do not wait for the animation, and any exception it raises cannot be
         /// caught by the caller.
         /// </summary>
-        async void Move(Color color, bool tab)
+        async void Move(Color color, bool isFocus)
         {
             this.lblTitle.TextColor = color;
             this.bvBottomLine.Color = color;
 
-            if (tab)
+            if (isFocus)
             {
                 // Sliding right by 20 lines the title up with the text box, which has a left
                 // margin of 20 in the XAML.
